@@ -137,6 +137,15 @@ public class EnemyEyeHeadBoss : EnemyBase, IEnemySnake {
     public float radius { get; set; }
     public Vector3 prevPos { get; set; }
 
+    // The head is moved by EnemyBase's move coroutine; only tail segments use these two.
+    public void Move()
+    {
+    }
+
+    public void RePosition()
+    {
+    }
+
     /// <summary>
     /// Runs each frame; the first call only caches the planet transform, so the eye starts tracking
     /// one frame later.

@@ -1,0 +1,294 @@
+// The host building scene "MainGame" in code (managers, cameras, canvas, shop, portal, pools), because the scene/prefab assets are not here.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using B = Build;
+
+public static class GameScene
+{
+    static GameObject Ui(GameObject parent, string name, bool active = true, params Type[] comps)
+    {
+        var go = B.Go(name, parent, typeof(RectTransform));
+        foreach (var t in comps) go.AddComponent(t);
+        go.SetActive(active);
+        return go;
+    }
+
+    static Image Img(GameObject parent, string name, bool active = true)
+    {
+        var img = Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
+        img.sprite = B.Blank(name);
+        return img;
+    }
+
+    static Text Txt(GameObject parent, string name, string text = "", bool active = true)
+    {
+        var t = Ui(parent, name, active, typeof(Text)).GetComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    static GameObject Sprite(GameObject parent, string name, bool active = true, params Type[] comps)
+    {
+        var go = B.Go(name, parent, typeof(SpriteRenderer));
+        go.GetComponent<SpriteRenderer>().sprite = B.Blank(name);
+        foreach (var t in comps) go.AddComponent(t);
+        go.SetActive(active);
+        return go;
+    }
+
+    static GameObject At(GameObject go, float x, float y) { go.transform.position = new Vector3(x, y, 0f); return go; }
+
+    // A button: a text named after the method its OnClick calls (click UIManager.<method>).
+    static GameObject Btn(GameObject parent, string method, string label, bool active = true)
+    {
+        return Txt(parent, "Btn." + method, label, active).gameObject;
+    }
+
+    // The tutorial's two buttons, whose OnClick lists the scene wires: next page, and close (marked watched).
+    public class TutorialButtons : MonoBehaviour
+    {
+        public GameObject page01, page02;
+        public void Next() { page01.SetActive(false); page02.SetActive(true); }
+        public void Close() { UIManager.Instance.TutoWatch(); gameObject.SetActive(false); }
+    }
+
+    public static void Build()
+    {
+        Persistent.Create();
+        GamePrefabs.RegisterResources();
+
+        // ---- cameras (orthographic; 15 is the play size the spawn ring and walls are laid out for)
+        var mainCam = B.Go("Main Camera", null, typeof(Camera));
+        mainCam.tag = "MainCamera";
+        var uiCam = B.Go("UI Camera", null, typeof(Camera));
+        foreach (var c in new[] { mainCam, uiCam })
+        {
+            c.transform.position = new Vector3(0f, 0f, -10f);
+            var cam = c.GetComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = 15f;
+        }
+
+        // ---- canvas with UIManager
+        var canvas = B.Go("Canvas", null, typeof(RectTransform), typeof(UIManager));
+        var canvasRect = canvas.GetComponent<RectTransform>();
+        canvasRect.sizeDelta = new Vector2(1080f, 1920f);
+        var ui = canvas.GetComponent<UIManager>();
+        ui.canvasRect = canvasRect;
+
+        var hud = Ui(canvas, "MainGameUI", true, typeof(CanvasGroup));
+        var touch = Img(hud, "TouchScreen");
+        touch.color = new Color(1f, 1f, 1f, 0f);
+        touch.gameObject.AddComponent<ScrollTouch>();
+        ui.touchScreen = touch.GetComponent<ScrollTouch>();
+        B.Set(ui, "mainGameObj", hud);
+        B.Set(ui, "mainGameCanvas", hud);
+        B.Set(ui, "leftTimeText", Txt(hud, "LeftTimeText", "10:00"));
+        B.Set(ui, "waveNumText", Txt(hud, "WaveNumText", "1"));
+        B.Set(ui, "inGameCoinText", Txt(hud, "CoinText", "0"));
+        B.Set(ui, "coinNumTextPos", Ui(hud, "CoinNumPos"));
+        B.Set(ui, "inGameGemPos", Ui(hud, "GemNumPos"));
+        var keys = Ui(hud, "Keys");
+        B.Set(ui, "keyImagesTrans", keys);
+        var keyImgs = new GameObject[3];
+        var keyBlanks = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            keyImgs[i] = Img(keys, "Key" + i, false).gameObject;
+            keyBlanks[i] = Img(keys, "KeyBlank" + i).gameObject;
+        }
+        B.Set(ui, "keyImages", keyImgs);
+        B.Set(ui, "keyBlankImages", keyBlanks);
+        // 12 heart slots: the most a planet can hold is 10 hearts (Cupcake) plus the Heart moon's one
+        var hearts = Ui(hud, "Hearts");
+        var heartObjs = new GameObject[12];
+        var heartBlanks = new GameObject[12];
+        for (int i = 0; i < 12; i++)
+        {
+            heartObjs[i] = Img(hearts, "Heart" + i).gameObject;
+            heartObjs[i].AddComponent<HeartScalePunch>();
+            heartBlanks[i] = Img(hearts, "HeartBlank" + i, false).gameObject;
+        }
+        B.Set(ui, "heartObjs", heartObjs);
+        B.Set(ui, "heartBlankObjs", heartBlanks);
+        B.Set(ui, "heartHalfObj", Img(hearts, "HeartHalf", false).gameObject);
+        B.Set(ui, "chooseOneObj", Txt(hud, "ChooseOneText", "CHOOSE ONE !").gameObject);
+        Btn(hud, "GamePause", "II");
+
+        var tuto = Ui(canvas, "Tutorial", true, typeof(TutorialButtons));
+        var tb = tuto.GetComponent<TutorialButtons>();
+        tb.page01 = Txt(tuto, "TutoPage01", "Drag The Planet\nTo Equip A Turret").gameObject;
+        Btn(tb.page01, "TutorialButtons.Next", "NEXT");
+        tb.page02 = Txt(tuto, "TutoPage02", "Kill The Boss\nAnd Enter The Portal", false).gameObject;
+        Btn(tb.page02, "TutorialButtons.Close", "OK");
+        B.Set(ui, "tutoObj", tuto);
+        B.Set(ui, "tutoPage01", tb.page01);
+        B.Set(ui, "tutoPage02", tb.page02);
+
+        var pause = Ui(canvas, "PausePopup", false);
+        Txt(pause, "PauseText", "PAUSE");
+        Btn(pause, "GamePause", "RESUME");
+        Btn(pause, "GoHome", "HOME");
+        Btn(pause, "TutorialsOn", "HOW TO PLAY");
+        B.Set(ui, "pausePopupObj", pause);
+        B.Set(ui, "soundOn", Btn(pause, "SoundOn", "SOUND: OFF"));
+        B.Set(ui, "soundOff", Btn(pause, "SoundOff", "SOUND: ON"));
+        B.Set(ui, "musicOn", Btn(pause, "MusicOn", "MUSIC: OFF"));
+        B.Set(ui, "musicOff", Btn(pause, "MusicOff", "MUSIC: ON"));
+
+        var popup = Ui(canvas, "ChangeTurretPopup", false, typeof(ChangeTurretPopup));
+        var ctp = popup.GetComponent<ChangeTurretPopup>();
+        Txt(popup, "ChangeTurretText", "DRAG A TURRET\nTO THE TRASH");
+        Btn(popup, "CustomizeModeOff", "CLOSE");
+        B.Set(ctp, "dragSlotImage", Img(popup, "DragSlotImage"));
+        B.Set(ctp, "newTurretSlotImage", Img(popup, "NewTurretSlotImage"));
+        B.Set(ctp, "newTurretNameText", Txt(popup, "NewTurretNameText"));
+        B.Set(ctp, "exploParticleSrc", GamePrefabs.Effect("TurretExploParticle"));
+        var trash = Img(popup, "Trash").gameObject.AddComponent<Animator>();
+        trash.updateMode = AnimatorUpdateMode.UnscaledTime;   // plays while time is stopped
+        B.Set(ui, "trashAnim", trash);
+        B.Set(ui, "changeTurretPopupObj", popup);
+        ui.changeTurretPopup = ctp;
+
+        var score = Ui(canvas, "Score", false, typeof(CanvasGroup));
+        B.Set(ui, "scoreObj", score);
+        B.Set(ui, "scoreCanvas", score);
+        var waveScores = new Text[5];
+        var ranks = new BlinkColorText[5];
+        var scores = new BlinkColorText[5];
+        string[] rankNames = { "1ST", "2ND", "3RD", "4TH", "5TH" };
+        for (int i = 0; i < 5; i++)
+        {
+            ranks[i] = Txt(score, "RankText" + i, rankNames[i]).gameObject.AddComponent<BlinkColorText>();
+            waveScores[i] = Txt(score, "WaveScoreText" + i, "000");
+            scores[i] = waveScores[i].gameObject.AddComponent<BlinkColorText>();
+            ranks[i].enabled = scores[i].enabled = false;
+        }
+        B.Set(ui, "waveScoreTexts", waveScores);
+        B.Set(ui, "ranksText", ranks);
+        B.Set(ui, "scoresText", scores);
+        B.Set(ui, "scoreWaveNumText", Txt(score, "ScoreWaveNumText", "00"));
+        B.Set(ui, "getGemCountText", Txt(score, "GetGemCountText", "00"));
+        B.Set(ui, "scoreGemPos", Ui(score, "ScoreGemPos"));
+        var getBtn = Btn(score, "RequestShowRewardADS", "FREE GEMS");
+        var gotBtn = Txt(score, "GotGemAdsButton", "GOT IT !", false).gameObject;
+        Btn(score, "GoMainSceneHome", "HOME");
+        Btn(score, "GoMainGarageScene", "GARAGE");
+        B.Set(ui, "scoreGetGemAdsButton", getBtn);
+        B.Set(ui, "scoreGotGemAdsButton", gotBtn);
+        B.Set(ui, "showADBtnText", Txt(getBtn, "ShowADGemText", "3"));
+        B.Set(ui, "showADBtnText2", Txt(gotBtn, "GotADGemText", "3"));
+        B.Set(ui, "getGemAnimator", Img(score, "GetGemAnimation", false).gameObject.AddComponent<Animator>());
+
+        B.Set(ui, "bloodScreenImage", Img(canvas, "BloodScreen", false));
+        B.Set(ui, "blackScreenImage", Img(canvas, "BlackScreen", false));
+        B.Set(ui, "messageParentTrans", Ui(canvas, "Messages"));
+        var ufo = Img(canvas, "CoffeeUFO", false).gameObject;
+        ui.coffeeUFOTrans = ufo.GetComponent<RectTransform>();
+        ui.coffeeMessageText = Txt(ufo, "CoffeeMessageText", "Turretz 2 ....?");
+        B.Set(ui, "touchBlockObj", Img(canvas, "TouchBlock", false).gameObject);
+        B.Set(ui, "getTurretAnimSrc", GamePrefabs.TurretMessage());
+        B.Set(ui, "recipeMessageSrc", GamePrefabs.RecipeMessage());
+        B.Set(ui, "numSrc", GamePrefabs.NumMessage());
+
+        // ---- managers
+        var pools = B.Go("ObjectPoolManager", null, typeof(ObjectPoolManager));
+        Arsenal.AddPools(pools);
+        GamePrefabs.Matrix();
+        var spawner = B.Go("EnemySpawnManager", null, typeof(EnemySpawnManager));
+
+        var wallBox = B.Go("WallBox", null, typeof(WallBoxPosition));
+        var wb = wallBox.GetComponent<WallBoxPosition>();
+        Transform Wall(string name, float w, float h)
+        {
+            var go = B.Go(name, wallBox, typeof(BoxCollider2D));   // off until the charger boss charges
+            go.tag = "Wall";
+            go.GetComponent<BoxCollider2D>().size = new Vector2(w, h);
+            return go.transform;
+        }
+        wb.rightWallTrans = Wall("RightWall", 1f, 40f);
+        wb.leftWallTrans = Wall("LeftWall", 1f, 40f);
+        wb.topWallTrans = Wall("TopWall", 30f, 1f);
+        wb.bottomWallTrans = Wall("BottomWall", 30f, 1f);
+
+        var gmGo = B.Go("GameManager", null, typeof(GameManager), typeof(RecipeCheck));
+        var gm = gmGo.GetComponent<GameManager>();
+        B.Set(gm, "mainCameraTrans", mainCam.transform);
+        gm.mainGameCamera = mainCam.GetComponent<Camera>();
+        gm.uiCamera = uiCam.GetComponent<Camera>();
+        gm.wallBox = wb;
+
+        // ---- world objects of the scene (switched off together at game over)
+        var world = B.Go("InGameObjects");
+        B.Set(gm, "ingameObjects", world);
+
+        var portal = B.Go("NextWave", world, typeof(NextWave), typeof(Animator));
+        var nw = portal.GetComponent<NextWave>();
+        Sprite(portal, "Model");
+        nw.col = B.Circle<CircleCollider2D>(portal, 1f);
+        portal.layer = GamePrefabs.ItemLayer;
+        B.Set(nw, "open", B.Blank("portal_open"));
+        B.Set(nw, "close", B.Blank("portal_close"));
+        B.Set(nw, "exit", B.Blank("portal_exit"));
+        B.Set(gm, "nextWave", nw);
+
+        var shop = B.Go("Shop", world, typeof(ShopObj), typeof(Animator));
+        Sprite(shop, "Model");
+        B.Circle<CircleCollider2D>(shop, 1.2f);
+        shop.layer = GamePrefabs.ItemLayer;
+        shop.GetComponent<ShopObj>().useKeyEffectSrc = GamePrefabs.Effect("UseKeyEffect");
+        gm.shopObj = shop;
+
+        // shop goods: prices are the designer's; the Coupon planet's fixed ones are about half
+        var canvasSrc = Resources.Load<GameObject>("Prefabs/UI/ItemPriceCanvas");
+        B.Set(gm, "shopHeartObj", GamePrefabs.ShopItem<Heart>(world, "ShopHeart", 10, canvasSrc).gameObject);
+        B.Set(gm, "shopGemObj", GamePrefabs.ShopItem<Gem>(world, "ShopGem", 80, canvasSrc).gameObject);
+        B.Set(gm, "shopKeyObj", GamePrefabs.ShopItem<Key>(world, "ShopKey", 10, canvasSrc).gameObject);
+        B.Set(gm, "shopBarrierObj", GamePrefabs.ShopItem<Barrier>(world, "ShopBarrier", 6, canvasSrc).gameObject);
+        B.Set(gm, "shopBuffObj", GamePrefabs.ShopItem<Buff>(world, "ShopBuff", 16, canvasSrc).gameObject);
+        B.Set(gm, "shopSpecialMoonObj", At(GamePrefabs.ShopItem<SpecialMoon>(world, "ShopSpecialMoon", 50, canvasSrc).gameObject, 0f, -1.5f));
+        B.Set(gm, "shopShowADSObj", At(GamePrefabs.ShopItem<ShowADSCoin>(world, "ShopADSCoin", 0, canvasSrc, false).gameObject, 4f, -3f));
+        var seller = At(Sprite(world, "ShopSeller", false), 0f, 7f);
+        ui.shopsellerMessageText = Txt(seller, "SellerMessageText");   // the seller's speech bubble
+        B.Set(gm, "shopSellerObj", seller);
+        B.Set(gm, "shopItemSpawnTrans", At(B.Child(world, "ShopItemSpawn"), 0f, 1.6f).transform);
+        B.Set(gm, "shopTurretSpawnTrans", At(B.Child(world, "ShopTurretSpawn"), 0f, 4f).transform);
+        B.Set(gm, "shopTeleParticleTrans", Sprite(world, "ShopTeleParticle", true, typeof(ParticleSystem)).transform);
+
+        B.Set(gm, "goGuideObj", Sprite(world, "GoGuide", false));
+        B.Set(gm, "warningObj", Sprite(world, "BossWarning", false));
+        B.Set(gm, "firstGuideObj", At(Sprite(world, "FirstGuide"), 0f, 3.5f));
+        var bossGuide = At(Sprite(world, "FirstKillBossGuide"), 5f, -8f);
+        B.Set(ui, "firstKillBossGuideText", Txt(bossGuide, "FirstKillBossGuideText"));
+        B.Set(gm, "firstKillBossGuideObj", bossGuide);
+        var warp = Sprite(world, "BossSpawnWarp");   // its particles play while it is shown
+        gm.bossSpawnWarpSpriteRenderer = warp.GetComponent<SpriteRenderer>();
+        gm.bossSpawnEffectPS = B.Child(warp, "BossSpawnEffect", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+
+        // ---- prefabs GameManager spawns from
+        var equip = GamePrefabs.Effect("EquipParticle");
+        B.Set(gm, "equipParticleSrc", equip);
+        B.Set(gm, "turretRecipeParticleSrc", GamePrefabs.Effect("RecipeParticle"));
+        B.Set(gm, "explosionParticleSrc", GamePrefabs.Effect("ExplosionParticle"));
+        B.Set(gm, "buffSlowAuraSrc", GamePrefabs.SlowAura());
+        B.Set(gm, "barrierNoarmalSrc", GamePrefabs.Barrier("BarrierNormal", typeof(BarrierPushObj), true));
+        B.Set(gm, "barrierFreezeSrc", GamePrefabs.Barrier("BarrierFreeze", typeof(BarrierFreezeObj), false));
+        B.Set(gm, "barrierBombSrc", GamePrefabs.Barrier("BarrierBomb", typeof(BarrierBombObj), false));
+        B.Set(gm, "barrierSlowSrc", GamePrefabs.Barrier("BarrierSlow", typeof(BarrierSlowObj), true));
+        B.Set(gm, "barrierDoubleSrc", GamePrefabs.Barrier("BarrierDouble", typeof(BarrierPushObj), true));
+
+        var moons = GamePrefabs.Moons(GamePrefabs.Emp(), GamePrefabs.AllKill());
+        var planets = GamePrefabs.Planets(equip, moons[0]);
+        for (int i = 0; i < planets.Length; i++) B.Set(gm, "planet_" + i.ToString("D2"), planets[i]);
+        for (int i = 0; i < moons.Length; i++) B.Set(gm, "satellite_" + i.ToString("D2"), moons[i]);
+        var turrets = Arsenal.AllTurrets();
+        for (int i = 0; i < turrets.Length; i++)
+            B.Set(gm, "turret_" + ((ETurret)i).ToString().ToLower().Replace("basic_", "basic"), turrets[i]);
+
+        // ---- switch on what is active in the scene, in the order its Awakes need
+        foreach (var go in new[] { mainCam, uiCam, canvas, pools, spawner, wallBox, gmGo, world })
+            go.SetActive(true);
+    }
+}

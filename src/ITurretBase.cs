@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks every turret (TurretBase); nothing is called through it.
+/// </summary>
+public interface ITurretBase
+{
+}
