@@ -34,14 +34,13 @@ public static class Arsenal
     // enemies the default layer and fire, garbage turrets the default layer (the planet), ray-cast colliders nothing.
     public static void Matrix()
     {
-        var ignore = typeof(Physics2D).GetMethod("IgnoreLayerCollision", new[] { typeof(int), typeof(int), typeof(bool) });
-        if (ignore == null) return;   // a stand-in without a collision matrix lets every layer meet
         var meets = new Dictionary<int, int[]> {
             { FireLayer, new[] { EnemyLayer } }, { EnemyProjectileLayer, new[] { 0 } }, { RayCastTurretLayer, new int[0] },
             { EnemyLayer, new[] { 0, FireLayer } }, { TurretLayer, new[] { 0 } } };
         foreach (var kv in meets)
             for (int other = 0; other < 32; other++)
-                ignore.Invoke(null, new object[] { kv.Key, other, Array.IndexOf(kv.Value, other) < 0 && !(meets.ContainsKey(other) && Array.IndexOf(meets[other], kv.Key) >= 0) });
+                Physics2D.IgnoreLayerCollision(kv.Key, other, Array.IndexOf(kv.Value, other) < 0
+                    && !(meets.ContainsKey(other) && Array.IndexOf(meets[other], kv.Key) >= 0));
     }
 
     // ---- small builders shared with Enemies

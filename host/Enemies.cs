@@ -98,7 +98,7 @@ public static class Enemies
         return go;
     }
 
-    // A snake segment: every other one carries a drill, the rest a gun.
+    // A snake segment with a drill on one side (it grinds the planet while it touches it) and a gun on the other.
     static GameObject Tail()
     {
         return Arsenal.Once("EnemyEyeTail", () =>

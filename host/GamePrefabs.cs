@@ -1,26 +1,16 @@
 // The host building scene "MainGame" in code (its planets, moons, items, shop, barriers, buffs, effects), because the scene/prefab assets are not here.
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class GamePrefabs
 {
-    // An effect prefab that removes itself when done, as a particle system set to destroy on stop does.
-    public class Life : MonoBehaviour
-    {
-        public float seconds = 1f;
-        void OnEnable() { Destroy(gameObject, seconds); }
-    }
-
     // Pick-ups, the shop and the portal are on their own layer, which meets only the default one (the planet):
     // nothing else may collect a coin or enter the portal. Moons, auras and bursts hurt enemies: the fire layer.
     public const int ItemLayer = 13;
 
     public static void Matrix()
     {
-        var ignore = typeof(Physics2D).GetMethod("IgnoreLayerCollision", new[] { typeof(int), typeof(int), typeof(bool) });
-        if (ignore == null) return;   // a stand-in without a collision matrix lets every layer meet
-        for (int other = 0; other < 32; other++) ignore.Invoke(null, new object[] { ItemLayer, other, other != 0 });
+        for (int other = 0; other < 32; other++) Physics2D.IgnoreLayerCollision(ItemLayer, other, other != 0);
     }
 
     static SpriteRenderer Model(GameObject go, string sprite, float scale = 1f)
@@ -56,17 +46,10 @@ public static class GamePrefabs
         }
     }
 
-    public static GameObject Effect(string name, float life = 1f)
-    {
-        var go = Build.Prefab(name, typeof(ParticleSystem), typeof(Life));
-        go.GetComponent<ParticleSystem>().duration = life;
-        go.GetComponent<Life>().seconds = life;
-        return go;
-    }
-
     // ---- planets: (class, slots, hp in half hearts, model size) as PlayerInfo's planet texts say
     public static GameObject[] Planets(GameObject equipParticle, GameObject moon)
     {
+        moon = moon ?? Moon(ESATELLITE.NORMAL, typeof(MoonBase));
         var p = new GameObject[16];
         p[0] = Planet(EPlanet.PLANET_NORMAL, typeof(PlanetBase), 3, 6, 1f, equipParticle);
         p[1] = Planet(EPlanet.PLANET_BLOOD, typeof(PlanetBase), 3, 6, 1f, equipParticle);
@@ -173,8 +156,7 @@ public static class GamePrefabs
     // An EMP pulse (moon and turret): stops the enemies it touches for a moment, then goes.
     public static GameObject Emp()
     {
-        var go = Build.Prefab("EMP", typeof(EMP), typeof(Life));
-        go.GetComponent<Life>().seconds = 0.5f;
+        var go = Build.Prefab("EMP", typeof(EMP), typeof(Arsenal.Expire));
         go.layer = Arsenal.FireLayer;
         Model(go, "emp", 6f);
         Build.Circle<CircleCollider2D>(go, 3f);

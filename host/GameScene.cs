@@ -1,6 +1,5 @@
 // The host building scene "MainGame" in code (managers, cameras, canvas, shop, portal, pools), because the scene/prefab assets are not here.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Build;
@@ -145,7 +144,7 @@ public static class GameScene
         B.Set(ctp, "dragSlotImage", Img(popup, "DragSlotImage"));
         B.Set(ctp, "newTurretSlotImage", Img(popup, "NewTurretSlotImage"));
         B.Set(ctp, "newTurretNameText", Txt(popup, "NewTurretNameText"));
-        B.Set(ctp, "exploParticleSrc", GamePrefabs.Effect("TurretExploParticle"));
+        B.Set(ctp, "exploParticleSrc", Arsenal.Effect("TurretExploParticle", 1f));
         var trash = Img(popup, "Trash").gameObject.AddComponent<Animator>();
         trash.updateMode = AnimatorUpdateMode.UnscaledTime;   // plays while time is stopped
         B.Set(ui, "trashAnim", trash);
@@ -238,7 +237,7 @@ public static class GameScene
         Sprite(shop, "Model");
         B.Circle<CircleCollider2D>(shop, 1.2f);
         shop.layer = GamePrefabs.ItemLayer;
-        shop.GetComponent<ShopObj>().useKeyEffectSrc = GamePrefabs.Effect("UseKeyEffect");
+        shop.GetComponent<ShopObj>().useKeyEffectSrc = Arsenal.Effect("UseKeyEffect", 1f);
         gm.shopObj = shop;
 
         // shop goods: prices are the designer's; the Coupon planet's fixed ones are about half
@@ -268,10 +267,10 @@ public static class GameScene
         gm.bossSpawnEffectPS = B.Child(warp, "BossSpawnEffect", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
         // ---- prefabs GameManager spawns from
-        var equip = GamePrefabs.Effect("EquipParticle");
+        var equip = Arsenal.Effect("EquipParticle", 1f);
         B.Set(gm, "equipParticleSrc", equip);
-        B.Set(gm, "turretRecipeParticleSrc", GamePrefabs.Effect("RecipeParticle"));
-        B.Set(gm, "explosionParticleSrc", GamePrefabs.Effect("ExplosionParticle"));
+        B.Set(gm, "turretRecipeParticleSrc", Arsenal.Effect("RecipeParticle", 1f));
+        B.Set(gm, "explosionParticleSrc", Arsenal.Effect("ExplosionParticle", 1f));
         B.Set(gm, "buffSlowAuraSrc", GamePrefabs.SlowAura());
         B.Set(gm, "barrierNoarmalSrc", GamePrefabs.Barrier("BarrierNormal", typeof(BarrierPushObj), true));
         B.Set(gm, "barrierFreezeSrc", GamePrefabs.Barrier("BarrierFreeze", typeof(BarrierFreezeObj), false));

@@ -43,7 +43,7 @@ public class ALLKILL : MonoBehaviour {
 
 
     private void OnTriggerEnter2D(Collider2D col) {
-        if (col.CompareTag("Enemy") == false) {
+        if (col.CompareTag("Enemy")) {
             // 무조건 EnemyBase 나옴
             EnemyBase e = col.GetComponentInParent<EnemyBase>();
             if (e == null) {

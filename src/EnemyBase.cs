@@ -446,9 +446,9 @@ public class EnemyBase : MonoBehaviour
                     modelTrans.up = targetDirNear;
                 }
                 transform.Translate(targetDirNear * nowMoveDelta, Space.World);
-                // The direction flips only after the y target is passed, so each leg overshoots by
-                // up to one frame's step.
-                if (transform.localPosition.y > targetUpPos.y)
+                // The direction flips only after the y target is passed (or reached, as a zero
+                // direction would stop it), so each leg overshoots by up to one frame's step.
+                if (transform.localPosition.y > targetUpPos.y || targetDirNear == Vector3.zero)
                 {
                     moveUp = !moveUp;
                 }
@@ -463,7 +463,7 @@ public class EnemyBase : MonoBehaviour
                     modelTrans.up = targetDirFar;
                 }
                 transform.Translate(targetDirFar * nowMoveDelta, Space.World);
-                if (transform.localPosition.y < targetDownPos.y)
+                if (transform.localPosition.y < targetDownPos.y || targetDirFar == Vector3.zero)
                 {
                     moveUp = !moveUp;
                 }
@@ -500,9 +500,9 @@ public class EnemyBase : MonoBehaviour
                     modelTrans.up = targetDirNear;
                 }
                 transform.Translate(targetDirNear * nowMoveDelta, Space.World);
-                // Swings between x = -2 and 2 in local space, turning round only once the end
-                // point has been passed.
-                if (transform.localPosition.x > targetRightPos.x)
+                // Swings between x = -2 and 2 in local space, turning round once the end point
+                // has been passed or reached (a zero direction would stop it there).
+                if (transform.localPosition.x > targetRightPos.x || targetDirNear == Vector3.zero)
                 {
                     moveRight = !moveRight;
                 }
@@ -517,7 +517,7 @@ public class EnemyBase : MonoBehaviour
                     modelTrans.up = targetDirFar;
                 }
                 transform.Translate(targetDirFar * nowMoveDelta, Space.World);
-                if (transform.localPosition.x < targetLeftPos.x)
+                if (transform.localPosition.x < targetLeftPos.x || targetDirFar == Vector3.zero)
                 {
                     moveRight = !moveRight;
                 }

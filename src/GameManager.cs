@@ -874,6 +874,7 @@ public class GameManager : MonoBehaviour
             // Mathf.Lerp clamps the ratio to 0..1. Example: SHOWCOIN 10, GAMECOIN 30, 0.1 s
             // elapsed gives a ratio of 0.5 and shows 20. At 0.2 s it shows 30 and the loop ends.
             SHOWCOIN = (int)Mathf.Lerp(startCoin, GAMECOIN, ratio);
+            UIManager.Instance.SetCoinText(SHOWCOIN);
             if (ratio >= 1f)
                 break;
 

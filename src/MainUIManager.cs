@@ -349,6 +349,13 @@ public class MainUIManager : MonoBehaviour
 
         RefreshMoonSlot();
 
+		// Set by the game's garage button (UIManager.GoMainGarageScene): open on the garage.
+		if (PublicCanvas.Instance.isGarage)
+		{
+			PublicCanvas.Instance.isGarage = false;
+			MainToGarage();
+		}
+
 		// Cross-promotion ads are shown only when ads have not been removed.
 		if (!PlayerInfo.Instance.myData.isRemoveADS)
 		{

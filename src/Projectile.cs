@@ -57,8 +57,8 @@ public class Projectile : MonoBehaviour
 
         while (true)
         {
-            // Moves in local space along fireDir at speedPerSec units per second.
-            transform.Translate(fireDir * speedPerSec * Time.fixedDeltaTime);
+            // Moves in world space along fireDir at speedPerSec units per second.
+            transform.Translate(fireDir * speedPerSec * Time.fixedDeltaTime, Space.World);
             yield return wait;
         }
     }

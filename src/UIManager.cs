@@ -679,7 +679,7 @@ public class UIManager : MonoBehaviour
     {
         if (touchBlockObj)
         {
-            touchBlockObj.SetActive(false);
+            touchBlockObj.SetActive(true);
         }
     }
     public void TouchBlockOff()

@@ -217,6 +217,15 @@ namespace UnityEngine
 
         static Physics2D() { PlayerLoop.WorldReset += () => contacts.Clear(); }
 
+        // The project's layer collision matrix (a project setting in Unity): pairs of layers that never meet.
+        static readonly bool[,] ignored = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignored[layer1, layer2] = ignore;
+            ignored[layer2, layer1] = ignore;
+        }
+
         public static bool Simulate(float step)
         {
             if (step <= 0f) return false;
@@ -234,6 +243,7 @@ namespace UnityEngine
                 {
                     Collider2D b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
+                    if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (b.minY > a.maxY || b.maxY < a.minY) continue;
                     if (a.body != null && a.body == b.body) continue;
                     if (!Overlap(a, b)) continue;
