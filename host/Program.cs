@@ -116,6 +116,9 @@ public static class Program
         if (t == typeof(string)) return s.Trim('"');
         if (t.IsEnum) return Enum.Parse(t, s, true);
         if (t == typeof(bool)) return bool.Parse(s);
+        // A world point "X,Y" and a turn "DEG" (about z), for the game's spawn methods.
+        if (t == typeof(Vector3)) { var xy = s.Split(','); return new Vector3(F(xy[0]), F(xy[1]), 0f); }
+        if (t == typeof(Quaternion)) return Quaternion.Euler(0f, 0f, F(s));
         return Convert.ChangeType(s, t, Inv);
     }
 
@@ -133,6 +136,8 @@ public static class Program
     // handlers on the collider under the pointer.
     static GameObject TouchArea(Vector3 world, bool screenTouch = true)
     {
+        // An active touch block lies over the whole screen and takes the pointer, as its image does in Unity.
+        if (Object.FindObjectsOfType<Image>().Any(i => i.name == "TouchBlock")) return null;
         var touch = screenTouch ? Object.FindObjectOfType<ScrollTouch>() : null;
         if (touch != null) return touch.gameObject;
         var hit = Physics2D.Raycast(world, Vector2.zero, Mathf.Infinity, ~0);
