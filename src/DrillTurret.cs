@@ -42,6 +42,10 @@ public class DrillTurret : TurretBase {
         yield return null;
     }
 
+    protected override void FireStopBefore () {
+        isFire = false;
+    }
+
 
     void OnTriggerEnter2D (Collider2D col) {
         // The health component may sit on a child or a parent of the collider, so both are

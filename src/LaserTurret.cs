@@ -64,6 +64,11 @@ public class LaserTurret : TurretBase {
         yield return null;
     }
 
+    protected override void FireStopBefore() {
+        laserObj.SetActive(false);
+        isFire = false;
+    }
+
 
     void OnTriggerEnter2D(Collider2D col) {
         // The health component may be on a child or a parent of the collider, so both are

@@ -126,8 +126,8 @@ public class MineTurret : TurretBase
                 // still held, so it is checked each frame.
                 if (projectileTrans != null)
                 {
-                    projectileTrans.position = myFireTrans.position;
-                    projectileTrans.rotation = myFireTrans.rotation;
+                    newObj.transform.position = myFireTrans.position;
+                    newObj.transform.rotation = myFireTrans.rotation;
                 }
 
                 if(totalTime >= duration)

@@ -115,8 +115,8 @@ public class MissileTurret : TurretBase
                 totalTime += Time.deltaTime;
                 // Follows the fire point each frame, so the missile turns with the turret before
                 // launch.
-                projectileTrans.position = myFireTrans.position;
-                projectileTrans.rotation = myFireTrans.rotation;
+                newObj.transform.position = myFireTrans.position;
+                newObj.transform.rotation = myFireTrans.rotation;
 
                 if (totalTime >= duration)
                 {

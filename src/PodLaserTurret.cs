@@ -122,8 +122,8 @@ public class PodLaserTurret : TurretBase
                 // The reference can be cleared by OnDisable or a new round while the pod is held.
                 if (projectileTrans)
                 {
-                    projectileTrans.position = myFireTrans.position;
-                    projectileTrans.rotation = myFireTrans.rotation;
+                    newObj.transform.position = myFireTrans.position;
+                    newObj.transform.rotation = myFireTrans.rotation;
                 }
 
                 if (totalTime >= duration)

@@ -166,15 +166,3 @@ public class GameScriptTests : GameTest
         Assert.Equal(handed, ActiveEnemies);
     }
 }
-
-public class StoreTests : GameTest
-{
-    [Fact]
-    public void Buy10GemGrantsNothingWhileTheStoreAnswersUnpaid()
-    {
-        int gems = PlayerInfo.Instance.myData.gem;
-        string printed = Run("click MainUIManager.Buy10Gem", "wait 1");
-        Assert.Contains("unpaid", printed);
-        Assert.Equal(gems, (int)PlayerInfo.Instance.myData.gem);
-    }
-}

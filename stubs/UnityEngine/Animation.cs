@@ -24,14 +24,14 @@ namespace UnityEngine
         public AnimatorUpdateMode updateMode;
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         string state = "";
-        float stateTime, stamp, playSpeed = 1f;
+        float stateTime, stamp = float.NaN, playSpeed = 1f;   // NaN until the state starts: it is at 0 before then
 
         float Now { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; } }
 
         void Advance()
         {
             float now = Now;
-            stateTime += (now - stamp) * playSpeed;
+            if (!float.IsNaN(stamp)) stateTime += (now - stamp) * playSpeed;
             stamp = now;
         }
 
