@@ -74,7 +74,7 @@ public static class MenuScene
         preview.weaponTrans = weapon.transform;
         preview.turretList = Arsenal.AllTurrets().Select(src => UnityEngine.Object.Instantiate(src, weapon.transform).GetComponent<TurretBase>()).ToList();
         var enemyPivot = B.Child(previewObj, "EnemyPivot");
-        enemyPivot.transform.localPosition = new Vector3(0f, 3.5f, 0f);
+        enemyPivot.transform.localPosition = new Vector3(0f, 2.4f, 0f);
         preview.previewEnemy = PreviewEnemy(enemyPivot);
 
         // ---- UI
