@@ -43,16 +43,12 @@ public class BGMManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A track already playing goes on, so a scene change does not restart it.
+    /// Starts the named track from the beginning.
     /// </summary>
     public void PlayBGM(string clipName)
     {
         AudioClip clip = bgmList.Find(x => x.name == clipName);
         if (clip == null)
-        {
-            return;
-        }
-        if (audioSource.clip == clip && audioSource.isPlaying)
         {
             return;
         }

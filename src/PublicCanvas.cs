@@ -18,7 +18,8 @@ public class PublicCanvas : MonoBehaviour
     [SerializeField] Text achievementText;
     [SerializeField] float achievementShowTime = 2f;
 
-    // Achievements cleared together are shown one after another.
+    // Achievements cleared together (a moon granted by one can clear another in the same frame) are
+    // shown one after another.
     Queue<string> achievementMessages = new Queue<string>();
 
     /// <summary>
