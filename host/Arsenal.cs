@@ -30,13 +30,14 @@ public static class Arsenal
         return go;
     }
 
-    // The layer collision matrix: fire meets only enemies, enemy shots only the default layer (planet, moons...),
-    // enemies the default layer and fire, garbage turrets the default layer (the planet), ray-cast colliders nothing.
+    // The project's layer collision matrix, set once at the start: fire meets only enemies, enemy shots only the
+    // default layer (planet, moons...), enemies the default layer and fire, garbage turrets and pick-ups (items,
+    // shop, portal) the default layer (the planet), ray-cast colliders nothing.
     public static void Matrix()
     {
         var meets = new Dictionary<int, int[]> {
             { FireLayer, new[] { EnemyLayer } }, { EnemyProjectileLayer, new[] { 0 } }, { RayCastTurretLayer, new int[0] },
-            { EnemyLayer, new[] { 0, FireLayer } }, { TurretLayer, new[] { 0 } } };
+            { EnemyLayer, new[] { 0, FireLayer } }, { TurretLayer, new[] { 0 } }, { GamePrefabs.ItemLayer, new[] { 0 } } };
         foreach (var kv in meets)
             for (int other = 0; other < 32; other++)
                 Physics2D.IgnoreLayerCollision(kv.Key, other, Array.IndexOf(kv.Value, other) < 0
@@ -429,7 +430,6 @@ public static class Arsenal
     // ---- pools: every name the scripts ask ObjectPoolManager for
     public static void AddPools(GameObject poolManager)
     {
-        Matrix();
         var pools = new List<KeyValuePair<string, GameObject>>();
         Action<string, int, Func<GameObject>> add = (name, size, build) =>
         {

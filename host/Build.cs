@@ -78,6 +78,21 @@ public static class Build
         return System.Convert.ChangeType(v, to);
     }
 
+    // A UI object (RectTransform), active unless said otherwise.
+    public static GameObject Ui(GameObject parent, string name, bool active = true, params Type[] comps)
+    {
+        var go = Go(name, parent, typeof(RectTransform));
+        foreach (var t in comps) go.AddComponent(t);
+        go.SetActive(active);
+        return go;
+    }
+
+    // A button, shown by its label; the object is named after the method its click calls (click Type.<method>).
+    public static GameObject Btn(GameObject parent, string method, string label)
+    {
+        return Text(parent, "Btn." + method, label).gameObject;
+    }
+
     public static Sprite Blank(string name) { return new Sprite(name); }
 
     public static AudioClip Clip(string name) { return new AudioClip(name, 1f); }

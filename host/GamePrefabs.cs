@@ -8,34 +8,13 @@ public static class GamePrefabs
     // nothing else may collect a coin or enter the portal. Moons, auras and bursts hurt enemies: the fire layer.
     public const int ItemLayer = 13;
 
-    public static void Matrix()
-    {
-        for (int other = 0; other < 32; other++) Physics2D.IgnoreLayerCollision(ItemLayer, other, other != 0);
-    }
-
-    static SpriteRenderer Model(GameObject go, string sprite, float scale = 1f)
-    {
-        var sr = Build.Child(go, "Model", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-        sr.transform.localScale = Vector3.one * scale;
-        sr.sprite = Build.Blank(sprite);
-        return sr;
-    }
-
-    static Rigidbody2D Kinematic(GameObject go)
-    {
-        var rb = go.AddComponent<Rigidbody2D>();
-        rb.isKinematic = true;
-        rb.gravityScale = 0f;
-        return rb;
-    }
-
     // Assets the scripts load by path; registered once per world.
     public static void RegisterResources()
     {
         if (Resources.Load<GameObject>("Prefabs/Turret/TurretSlot") == null)
         {
             var slot = Build.Prefab("TurretSlot");
-            Model(slot, "turret_slot");
+            Arsenal.Look(slot, "Model", "turret_slot");
             Resources.Add("Prefabs/Turret/TurretSlot", slot);
         }
         if (Resources.Load<GameObject>("Prefabs/UI/ItemPriceCanvas") == null)
@@ -79,8 +58,8 @@ public static class GamePrefabs
     {
         var go = Build.Prefab("Planet_" + e.ToString().Substring(7), type);
         go.tag = "Planet";
-        Kinematic(go);
-        var model = Model(go, "planet_" + ((int)e).ToString("D2"), size).gameObject;
+        Arsenal.Body(go);
+        var model = Arsenal.Look(go, "Model", "planet_" + ((int)e).ToString("D2"), size).gameObject;
         model.tag = "Planet";
         var pb = go.GetComponent<PlanetBase>();
         pb.collider2D = Build.Circle<CircleCollider2D>(model, 1f);
@@ -106,7 +85,7 @@ public static class GamePrefabs
             float a = (90f + 120f * i) * Mathf.Deg2Rad;
             var pivot = Build.Child(slots, "Triplet " + i);
             pivot.transform.localPosition = new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0f) * 0.8f;
-            Model(pivot, "planet_triplet", 0.6f);
+            Arsenal.Look(pivot, "Model", "planet_triplet", 0.6f);
             var spawn = Build.Child(pivot, "Spawn " + i);
             spawn.transform.localPosition = new Vector3(0f, 0.6f, 0f);
             pivots[i] = pivot.transform;
@@ -146,8 +125,8 @@ public static class GamePrefabs
     {
         var go = Build.Prefab(name ?? "Satellite_" + e, type);
         go.layer = Arsenal.FireLayer;
-        Kinematic(go);
-        Model(go, "moon_" + ((int)e).ToString("D2"), 0.6f);
+        Arsenal.Body(go);
+        Arsenal.Look(go, "Model", "moon_" + ((int)e).ToString("D2"), 0.6f);
         Build.Circle<CircleCollider2D>(go, 0.35f);
         go.GetComponent<MoonBase>().moonType = e;
         return go;
@@ -158,7 +137,7 @@ public static class GamePrefabs
     {
         var go = Build.Prefab("EMP", typeof(EMP), typeof(Arsenal.Expire));
         go.layer = Arsenal.FireLayer;
-        Model(go, "emp", 6f);
+        Arsenal.Look(go, "Model", "emp", 6f);
         Build.Circle<CircleCollider2D>(go, 3f);
         return go;
     }
@@ -167,7 +146,7 @@ public static class GamePrefabs
     {
         var go = Build.Prefab("ALLKILL", typeof(ALLKILL), typeof(Animator));
         go.layer = Arsenal.FireLayer;
-        Model(go, "allkill", 20f);
+        Arsenal.Look(go, "Model", "allkill", 20f);
         Build.Circle<CircleCollider2D>(go, 20f);
         return go;
     }
@@ -177,7 +156,7 @@ public static class GamePrefabs
     {
         var item = go.AddComponent<T>();
         Build.Circle<CircleCollider2D>(go, radius);
-        Model(go, sprite);
+        Arsenal.Look(go, "Model", sprite);
         go.tag = "Item";
         go.layer = ItemLayer;
         return item;
@@ -223,11 +202,11 @@ public static class GamePrefabs
     {
         var obj = Build.Prefab(name + "Burst", burst);
         obj.layer = Arsenal.FireLayer;
-        Model(obj, name + "_burst");
+        Arsenal.Look(obj, "Model", name + "_burst");
         Build.Circle<CircleCollider2D>(obj, 0.5f);                 // grows to scale 10: radius 5
         obj.GetComponent<BarrierObjBase>().isInfluenceBoss = influenceBoss;
         var go = Build.Prefab(name, typeof(BarrierBase));
-        Model(go, name, 2.6f);
+        Arsenal.Look(go, "Model", name, 2.6f);
         Build.Set(go.GetComponent<BarrierBase>(), "barrierObjSrc", obj);
         return go;
     }
@@ -237,8 +216,8 @@ public static class GamePrefabs
     {
         var go = Build.Prefab("SlowAura", typeof(SlowAura));
         go.layer = Arsenal.FireLayer;
-        Kinematic(go);
-        Model(go, "slow_aura", 10f);
+        Arsenal.Body(go);
+        Arsenal.Look(go, "Model", "slow_aura", 10f);
         Build.Circle<CircleCollider2D>(go, 5f);
         return go;
     }

@@ -6,24 +6,16 @@ using B = Build;
 
 public static class GameScene
 {
-    static GameObject Ui(GameObject parent, string name, bool active = true, params Type[] comps)
-    {
-        var go = B.Go(name, parent, typeof(RectTransform));
-        foreach (var t in comps) go.AddComponent(t);
-        go.SetActive(active);
-        return go;
-    }
-
     static Image Img(GameObject parent, string name, bool active = true)
     {
-        var img = Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
+        var img = B.Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
         img.sprite = B.Blank(name);
         return img;
     }
 
     static Text Txt(GameObject parent, string name, string text = "", bool active = true)
     {
-        var t = Ui(parent, name, active, typeof(Text)).GetComponent<Text>();
+        var t = B.Ui(parent, name, active, typeof(Text)).GetComponent<Text>();
         t.text = text;
         return t;
     }
@@ -38,12 +30,6 @@ public static class GameScene
     }
 
     static GameObject At(GameObject go, float x, float y) { go.transform.position = new Vector3(x, y, 0f); return go; }
-
-    // A button: a text named after the method its OnClick calls (click UIManager.<method>).
-    static GameObject Btn(GameObject parent, string method, string label, bool active = true)
-    {
-        return Txt(parent, "Btn." + method, label, active).gameObject;
-    }
 
     // The tutorial's two buttons, whose OnClick lists the scene wires: next page, and close (marked watched).
     public class TutorialButtons : MonoBehaviour
@@ -77,7 +63,7 @@ public static class GameScene
         var ui = canvas.GetComponent<UIManager>();
         ui.canvasRect = canvasRect;
 
-        var hud = Ui(canvas, "MainGameUI", true, typeof(CanvasGroup));
+        var hud = B.Ui(canvas, "MainGameUI", true, typeof(CanvasGroup));
         var touch = Img(hud, "TouchScreen");
         touch.color = new Color(1f, 1f, 1f, 0f);
         touch.gameObject.AddComponent<ScrollTouch>();
@@ -87,9 +73,9 @@ public static class GameScene
         B.Set(ui, "leftTimeText", Txt(hud, "LeftTimeText", "10:00"));
         B.Set(ui, "waveNumText", Txt(hud, "WaveNumText", "1"));
         B.Set(ui, "inGameCoinText", Txt(hud, "CoinText", "0"));
-        B.Set(ui, "coinNumTextPos", Ui(hud, "CoinNumPos"));
-        B.Set(ui, "inGameGemPos", Ui(hud, "GemNumPos"));
-        var keys = Ui(hud, "Keys");
+        B.Set(ui, "coinNumTextPos", B.Ui(hud, "CoinNumPos"));
+        B.Set(ui, "inGameGemPos", B.Ui(hud, "GemNumPos"));
+        var keys = B.Ui(hud, "Keys");
         B.Set(ui, "keyImagesTrans", keys);
         var keyImgs = new GameObject[3];
         var keyBlanks = new GameObject[3];
@@ -101,7 +87,7 @@ public static class GameScene
         B.Set(ui, "keyImages", keyImgs);
         B.Set(ui, "keyBlankImages", keyBlanks);
         // 12 heart slots: the most a planet can hold is 10 hearts (Cupcake) plus the Heart moon's one
-        var hearts = Ui(hud, "Hearts");
+        var hearts = B.Ui(hud, "Hearts");
         var heartObjs = new GameObject[12];
         var heartBlanks = new GameObject[12];
         for (int i = 0; i < 12; i++)
@@ -114,33 +100,33 @@ public static class GameScene
         B.Set(ui, "heartBlankObjs", heartBlanks);
         B.Set(ui, "heartHalfObj", Img(hearts, "HeartHalf", false).gameObject);
         B.Set(ui, "chooseOneObj", Txt(hud, "ChooseOneText", "CHOOSE ONE !").gameObject);
-        Btn(hud, "GamePause", "II");
+        B.Btn(hud, "GamePause", "II");
 
-        var tuto = Ui(canvas, "Tutorial", true, typeof(TutorialButtons));
+        var tuto = B.Ui(canvas, "Tutorial", true, typeof(TutorialButtons));
         var tb = tuto.GetComponent<TutorialButtons>();
         tb.page01 = Txt(tuto, "TutoPage01", "Drag The Planet\nTo Equip A Turret").gameObject;
-        Btn(tb.page01, "TutorialButtons.Next", "NEXT");
+        B.Btn(tb.page01, "TutorialButtons.Next", "NEXT");
         tb.page02 = Txt(tuto, "TutoPage02", "Kill The Boss\nAnd Enter The Portal", false).gameObject;
-        Btn(tb.page02, "TutorialButtons.Close", "OK");
+        B.Btn(tb.page02, "TutorialButtons.Close", "OK");
         B.Set(ui, "tutoObj", tuto);
         B.Set(ui, "tutoPage01", tb.page01);
         B.Set(ui, "tutoPage02", tb.page02);
 
-        var pause = Ui(canvas, "PausePopup", false);
+        var pause = B.Ui(canvas, "PausePopup", false);
         Txt(pause, "PauseText", "PAUSE");
-        Btn(pause, "GamePause", "RESUME");
-        Btn(pause, "GoHome", "HOME");
-        Btn(pause, "TutorialsOn", "HOW TO PLAY");
+        B.Btn(pause, "GamePause", "RESUME");
+        B.Btn(pause, "GoHome", "HOME");
+        B.Btn(pause, "TutorialsOn", "HOW TO PLAY");
         B.Set(ui, "pausePopupObj", pause);
-        B.Set(ui, "soundOn", Btn(pause, "SoundOn", "SOUND: OFF"));
-        B.Set(ui, "soundOff", Btn(pause, "SoundOff", "SOUND: ON"));
-        B.Set(ui, "musicOn", Btn(pause, "MusicOn", "MUSIC: OFF"));
-        B.Set(ui, "musicOff", Btn(pause, "MusicOff", "MUSIC: ON"));
+        B.Set(ui, "soundOn", B.Btn(pause, "SoundOn", "SOUND: OFF"));
+        B.Set(ui, "soundOff", B.Btn(pause, "SoundOff", "SOUND: ON"));
+        B.Set(ui, "musicOn", B.Btn(pause, "MusicOn", "MUSIC: OFF"));
+        B.Set(ui, "musicOff", B.Btn(pause, "MusicOff", "MUSIC: ON"));
 
-        var popup = Ui(canvas, "ChangeTurretPopup", false, typeof(ChangeTurretPopup));
+        var popup = B.Ui(canvas, "ChangeTurretPopup", false, typeof(ChangeTurretPopup));
         var ctp = popup.GetComponent<ChangeTurretPopup>();
         Txt(popup, "ChangeTurretText", "DRAG A TURRET\nTO THE TRASH");
-        Btn(popup, "CustomizeModeOff", "CLOSE");
+        B.Btn(popup, "CustomizeModeOff", "CLOSE");
         B.Set(ctp, "dragSlotImage", Img(popup, "DragSlotImage"));
         B.Set(ctp, "newTurretSlotImage", Img(popup, "NewTurretSlotImage"));
         B.Set(ctp, "newTurretNameText", Txt(popup, "NewTurretNameText"));
@@ -151,7 +137,7 @@ public static class GameScene
         B.Set(ui, "changeTurretPopupObj", popup);
         ui.changeTurretPopup = ctp;
 
-        var score = Ui(canvas, "Score", false, typeof(CanvasGroup));
+        var score = B.Ui(canvas, "Score", false, typeof(CanvasGroup));
         B.Set(ui, "scoreObj", score);
         B.Set(ui, "scoreCanvas", score);
         var waveScores = new Text[5];
@@ -170,11 +156,11 @@ public static class GameScene
         B.Set(ui, "scoresText", scores);
         B.Set(ui, "scoreWaveNumText", Txt(score, "ScoreWaveNumText", "00"));
         B.Set(ui, "getGemCountText", Txt(score, "GetGemCountText", "00"));
-        B.Set(ui, "scoreGemPos", Ui(score, "ScoreGemPos"));
-        var getBtn = Btn(score, "RequestShowRewardADS", "FREE GEMS");
+        B.Set(ui, "scoreGemPos", B.Ui(score, "ScoreGemPos"));
+        var getBtn = B.Btn(score, "RequestShowRewardADS", "FREE GEMS");
         var gotBtn = Txt(score, "GotGemAdsButton", "GOT IT !", false).gameObject;
-        Btn(score, "GoMainSceneHome", "HOME");
-        Btn(score, "GoMainGarageScene", "GARAGE");
+        B.Btn(score, "GoMainSceneHome", "HOME");
+        B.Btn(score, "GoMainGarageScene", "GARAGE");
         B.Set(ui, "scoreGetGemAdsButton", getBtn);
         B.Set(ui, "scoreGotGemAdsButton", gotBtn);
         B.Set(ui, "showADBtnText", Txt(getBtn, "ShowADGemText", "3"));
@@ -183,7 +169,7 @@ public static class GameScene
 
         B.Set(ui, "bloodScreenImage", Img(canvas, "BloodScreen", false));
         B.Set(ui, "blackScreenImage", Img(canvas, "BlackScreen", false));
-        B.Set(ui, "messageParentTrans", Ui(canvas, "Messages"));
+        B.Set(ui, "messageParentTrans", B.Ui(canvas, "Messages"));
         var ufo = Img(canvas, "CoffeeUFO", false).gameObject;
         ui.coffeeUFOTrans = ufo.GetComponent<RectTransform>();
         ui.coffeeMessageText = Txt(ufo, "CoffeeMessageText", "Turretz 2 ....?");
@@ -195,7 +181,6 @@ public static class GameScene
         // ---- managers
         var pools = B.Go("ObjectPoolManager", null, typeof(ObjectPoolManager));
         Arsenal.AddPools(pools);
-        GamePrefabs.Matrix();
         var spawner = B.Go("EnemySpawnManager", null, typeof(EnemySpawnManager));
 
         var wallBox = B.Go("WallBox", null, typeof(WallBoxPosition));

@@ -7,24 +7,10 @@ using B = Build;
 
 public static class MenuScene
 {
-    // A UI object (RectTransform), active unless said otherwise.
-    static GameObject Ui(GameObject parent, string name, bool active = true, params Type[] comps)
-    {
-        var go = B.Go(name, parent, new[] { typeof(RectTransform) }.Concat(comps).ToArray());
-        go.SetActive(active);
-        return go;
-    }
-
     // A screen or popup: its object and its CanvasGroup.
     static CanvasGroup Panel(GameObject parent, string name, bool active = true)
     {
-        return Ui(parent, name, active, typeof(CanvasGroup), typeof(Image)).GetComponent<CanvasGroup>();
-    }
-
-    // A button, shown by its label; the object is named after the method its click calls.
-    static GameObject Btn(GameObject parent, string method, string label)
-    {
-        return B.Text(parent, "Btn." + method, label).gameObject;
+        return B.Ui(parent, name, active, typeof(CanvasGroup), typeof(Image)).GetComponent<CanvasGroup>();
     }
 
     static GameObject Sprite(GameObject parent, string name, string sprite, float x, float y)
@@ -78,77 +64,77 @@ public static class MenuScene
         preview.previewEnemy = PreviewEnemy(enemyPivot);
 
         // ---- UI
-        var canvas = Ui(null, "Canvas", false);
+        var canvas = B.Ui(null, "Canvas", false);
         var mainObj = Panel(canvas, "Main");
         B.Text(mainObj.gameObject, "Title", "TURRETZ PLANETZ");
-        Btn(mainObj.gameObject, "MainToGarage", "GARAGE");
-        Btn(mainObj.gameObject, "MainToHighScore", "HIGH SCORE");
-        Btn(mainObj.gameObject, "ShowLeaderBoard", "LEADERBOARD");
-        var adsButton = Btn(mainObj.gameObject, "BuyNOADS", "REMOVE ADS");
-        var soundOn = Btn(mainObj.gameObject, "SoundOn", "SOUND: OFF");
-        var soundOff = Btn(mainObj.gameObject, "SoundOff", "SOUND: ON");
-        var musicOn = Btn(mainObj.gameObject, "MusicOn", "MUSIC: OFF");
-        var musicOff = Btn(mainObj.gameObject, "MusicOff", "MUSIC: ON");
-        Btn(mainObj.gameObject, "OpenFaceBook", "FACEBOOK");
-        Btn(mainObj.gameObject, "OpenYoutube", "YOUTUBE");
-        Btn(mainObj.gameObject, "MoreGames", "MORE GAMES");
-        Btn(mainObj.gameObject, "SelfBadge", "TURRETZ");
-        Btn(mainObj.gameObject, "Reset", "RESET DATA");
+        B.Btn(mainObj.gameObject, "MainToGarage", "GARAGE");
+        B.Btn(mainObj.gameObject, "MainToHighScore", "HIGH SCORE");
+        B.Btn(mainObj.gameObject, "ShowLeaderBoard", "LEADERBOARD");
+        var adsButton = B.Btn(mainObj.gameObject, "BuyNOADS", "REMOVE ADS");
+        var soundOn = B.Btn(mainObj.gameObject, "SoundOn", "SOUND: OFF");
+        var soundOff = B.Btn(mainObj.gameObject, "SoundOff", "SOUND: ON");
+        var musicOn = B.Btn(mainObj.gameObject, "MusicOn", "MUSIC: OFF");
+        var musicOff = B.Btn(mainObj.gameObject, "MusicOff", "MUSIC: ON");
+        B.Btn(mainObj.gameObject, "OpenFaceBook", "FACEBOOK");
+        B.Btn(mainObj.gameObject, "OpenYoutube", "YOUTUBE");
+        B.Btn(mainObj.gameObject, "MoreGames", "MORE GAMES");
+        B.Btn(mainObj.gameObject, "SelfBadge", "TURRETZ");
+        B.Btn(mainObj.gameObject, "Reset", "RESET DATA");
 
         var garage = Panel(canvas, "Garage", false);
         var g = garage.gameObject;
-        Btn(g, "GarageToMain", "BACK");
-        var planetInfo = Ui(g, "PlanetInfo");
+        B.Btn(g, "GarageToMain", "BACK");
+        var planetInfo = B.Ui(g, "PlanetInfo");
         var planetName = B.Text(planetInfo, "PlanetName");
         var planetHearts = B.Text(planetInfo, "PlanetHeartCount");
         var moonName = B.Text(planetInfo, "MoonName");
-        var playActive = Btn(g, "GameStart", "PLAY");
+        var playActive = B.Btn(g, "GameStart", "PLAY");
         var playInactive = B.Text(g, "PlayLocked", "LOCKED");
-        var planetTab = Btn(g, "PlanetScrollOn", "PLANETS");
-        var planetTabBlack = Ui(planetTab, "Black", true, typeof(Image));
-        var moonTab = Btn(g, "MoonScrollOn", "MOONS");
-        var moonTabBlack = Ui(moonTab, "Black", true, typeof(Image));
-        var previewTab = Btn(g, "PreviewScrollOn", "TURRETS");
-        var previewTabBlack = Ui(previewTab, "Black", true, typeof(Image));
-        var inappButton = Btn(g, "InAppScrollOn", "SHOP");
-        var restoreButton = Btn(g, "RequestRestore", "RESTORE");
+        var planetTab = B.Btn(g, "PlanetScrollOn", "PLANETS");
+        var planetTabBlack = B.Ui(planetTab, "Black", true, typeof(Image));
+        var moonTab = B.Btn(g, "MoonScrollOn", "MOONS");
+        var moonTabBlack = B.Ui(moonTab, "Black", true, typeof(Image));
+        var previewTab = B.Btn(g, "PreviewScrollOn", "TURRETS");
+        var previewTabBlack = B.Ui(previewTab, "Black", true, typeof(Image));
+        var inappButton = B.Btn(g, "InAppScrollOn", "SHOP");
+        var restoreButton = B.Btn(g, "RequestRestore", "RESTORE");
         var planetScroll = Panel(g, "PlanetScroll");
-        var planetGrid = Ui(planetScroll.gameObject, "PlanetGrid");
+        var planetGrid = B.Ui(planetScroll.gameObject, "PlanetGrid");
         var moonScroll = Panel(g, "MoonScroll", false);
-        var moonGrid = Ui(moonScroll.gameObject, "MoonGrid");
+        var moonGrid = B.Ui(moonScroll.gameObject, "MoonGrid");
         var previewScroll = Panel(g, "PreviewTurretScroll", false);
-        var turretGrid = Ui(previewScroll.gameObject, "TurretGrid");
+        var turretGrid = B.Ui(previewScroll.gameObject, "TurretGrid");
         var inappScroll = Panel(g, "InAppScroll", false);
         var ia = inappScroll.gameObject;
-        var coffee = Btn(ia, "BuyCoffee", "COFFEE MOON");
+        var coffee = B.Btn(ia, "BuyCoffee", "COFFEE MOON");
         var coffeeSoldout = B.Text(ia, "CoffeeSoldOut", "SOLD OUT").gameObject;
-        Btn(ia, "Buy10Gem", "10 GEMS");
-        Btn(ia, "Buy45Gem", "45 GEMS");
-        Btn(ia, "Buy110Gem", "110 GEMS");
-        Btn(ia, "InAppScrollOff", "CLOSE");
+        B.Btn(ia, "Buy10Gem", "10 GEMS");
+        B.Btn(ia, "Buy45Gem", "45 GEMS");
+        B.Btn(ia, "Buy110Gem", "110 GEMS");
+        B.Btn(ia, "InAppScrollOff", "CLOSE");
         var buffPopup = Panel(g, "BuffCheckPopup", false);
-        var buffPop = Ui(buffPopup.gameObject, "Pop");
+        var buffPop = B.Ui(buffPopup.gameObject, "Pop");
         B.Text(buffPop, "BuffText", "START THE GAME?");
-        Btn(buffPop, "GameStart", "PLAY");
-        Btn(buffPop, "BuffCheckPopupClose", "CLOSE");
-        var cantBuy = Ui(g, "CantBuyPopup", true, typeof(Image));
+        B.Btn(buffPop, "GameStart", "PLAY");
+        B.Btn(buffPop, "BuffCheckPopupClose", "CLOSE");
+        var cantBuy = B.Ui(g, "CantBuyPopup", true, typeof(Image));
         B.Text(cantBuy, "CantBuyText", "NOT ENOUGH GEMS");
 
         var highScore = Panel(canvas, "HighScore", false);
         B.Text(highScore.gameObject, "HighScoreTitle", "HIGH SCORE");
         var ranks = Enumerable.Range(1, 5).Select(i => B.Text(highScore.gameObject, "Rank" + i, "000")).ToArray();
-        Btn(highScore.gameObject, "HighScoreToMain", "BACK");
-        Btn(highScore.gameObject, "HighScoreToCredit", "CREDITS");
+        B.Btn(highScore.gameObject, "HighScoreToMain", "BACK");
+        B.Btn(highScore.gameObject, "HighScoreToCredit", "CREDITS");
         var credits = Panel(canvas, "Credits", false);
         B.Text(credits.gameObject, "CreditsText", "TURRETZ PLANETZ\nMADE BY EXAMPLE STUDIO");
-        Btn(credits.gameObject, "CreditToHighScore", "BACK");
+        B.Btn(credits.gameObject, "CreditToHighScore", "BACK");
 
         var rate = Panel(canvas, "RatePopup", false);
-        var ratePop = Ui(rate.gameObject, "Pop");
+        var ratePop = B.Ui(rate.gameObject, "Pop");
         B.Text(ratePop, "RateText", "ENJOYING THE GAME? RATE US!");
-        Btn(ratePop, "RateUsYes", "YES");
-        Btn(ratePop, "RateUsPopClose", "LATER");
-        var touchBlock = Ui(canvas, "TouchBlock", true, typeof(Image));
+        B.Btn(ratePop, "RateUsYes", "YES");
+        B.Btn(ratePop, "RateUsPopClose", "LATER");
+        var touchBlock = B.Ui(canvas, "TouchBlock", true, typeof(Image));
 
         // ---- MainUIManager with every reference the scene sets
         var mgrObj = B.Go("MainUIManager", null, typeof(MainUIManager));

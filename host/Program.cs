@@ -31,6 +31,7 @@ public static class Program
     // Registers the two scenes and loads the menu: one frame builds it, the next runs its Start()s.
     public static void Start()
     {
+        Arsenal.Matrix();
         SceneManager.Register(0, "MainUI", MenuScene.Build);
         SceneManager.Register(1, "MainGame", GameScene.Build);
         SceneManager.LoadScene(0);
