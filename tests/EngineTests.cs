@@ -136,7 +136,7 @@ public class GameScriptTests : GameTest
     [Fact]
     public void BloodScreenFlashesAndHidesItselfWhenDone()
     {
-        var image = (Image)typeof(UIManager).GetField("bloodScreenImage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIManager.Instance);
+        var image = Get<Image>(UIManager.Instance, "bloodScreenImage");
         UIManager.Instance.BloodScreenOn();
         Assert.True(image.gameObject.activeSelf);
         PlayerLoop.Run(0.1f);

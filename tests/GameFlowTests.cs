@@ -11,16 +11,6 @@ public abstract class FlowTest : GameTest
     protected static GameManager GM => GameManager.Instance;
     protected static PlanetBase Planet => GameManager.Instance.planet;
 
-    protected static T Get<T>(object o, string field)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return (T)f.GetValue(o);
-        }
-        throw new System.MissingFieldException(field);
-    }
-
     protected static void SetWave(int n) => typeof(GameManager).GetProperty("WaveNum").SetValue(GM, n);
     protected static int Hp => Get<int>(Planet, "hpNow");
     protected static int Active(string field) => Get<GameObject[]>(UIManager.Instance, field).Count(g => g.activeSelf);

@@ -14,7 +14,7 @@ public class MenuTests : GameTest
     static PlayerInfo Info => PlayerInfo.Instance;
 
     // A screen, popup or button object the menu scene wires into MainUIManager.
-    static T Menu<T>(string field) => (T)typeof(MainUIManager).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUIManager.Instance);
+    static T Menu<T>(string field) => Get<T>(MainUIManager.Instance, field);
     static bool On(string field) => Menu<GameObject>(field).activeSelf;
 
     static void Restart() { PlayerLoop.ResetWorld(); Program.Start(); }

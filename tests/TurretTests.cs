@@ -53,8 +53,8 @@ public class TurretTests : GameTest
         return e;
     }
 
-    static float Hp(EnemyBase e) => (float)typeof(EnemyHealth).GetField("hpNow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e.enemyHealth);
-    static int Hearts => (int)typeof(PlanetBase).GetField("hpNow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Planet);
+    static float Hp(EnemyBase e) => Get<float>(e.enemyHealth, "hpNow");
+    static int Hearts => Get<int>(Planet, "hpNow");
 
     // Runs frames until the condition holds (true) or the seconds pass (false).
     static bool Until(Func<bool> done, float seconds)
