@@ -717,7 +717,7 @@ public class PlanetBase : MonoBehaviour
         GameManager.Instance.ExplosionParticle(this.transform.position, Quaternion.identity, 1f);
         foreach(Transform moonTrans in myMoonTrans)
         {
-           GameManager.Instance.ExplosionParticle(this.transform.position, Quaternion.identity, 0.3f);
+           GameManager.Instance.ExplosionParticle(moonTrans.position, Quaternion.identity, 0.3f);
            moonTrans.gameObject.SetActive(false);
         }
         AudioManager.Instance.PlaySFX("planet_explosion");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each planet and moon applies its effect: picked in the garage with the real slot clicks, then the
+// Issue 9: each planet, moon and item applies its effect: picked in the garage with the real slot clicks, then the
 // menu's play button, the planet onto the middle start turret (wave 1).
 public class PlanetMoonTests : FlowTest
 {
@@ -113,6 +113,7 @@ public class PlanetMoonTests : FlowTest
     }
 
     [Theory]
+    [InlineData(ESATELLITE.NORMAL)]
     [InlineData(ESATELLITE.PLANETSCALEDOWN)]
     [InlineData(ESATELLITE.PLANETSPEEDUP)]
     [InlineData(ESATELLITE.PLANETHEARTUP)]
@@ -135,6 +136,15 @@ public class PlanetMoonTests : FlowTest
         Vector3 outward = (m.transform.position - Planet.transform.position).normalized;
         switch (moon)
         {
+            case ESATELLITE.NORMAL:           // no buff; a boss it finishes off clears "kill a boss with a moon"
+                Planet.FireStop();
+                GameObject last = null;
+                EnemySpawnManager.Instance.SpawnEnemyBoss(ref last);
+                Build.Set(last.GetComponent<EnemyBase>().enemyHealth, "hpNow", 1f);
+                for (int i = 0; i < 150 && !last.GetComponent<EnemyBase>().isDie; i++) { last.transform.position = m.transform.position; PlayerLoop.Step(0.02f); }
+                Assert.True(last.GetComponent<EnemyBase>().isDie);
+                Assert.True(PlayerInfo.Instance.IsClearAchievement(EAchievement.BOSSKILLUSEMOON));
+                break;
             case ESATELLITE.PLANETSCALEDOWN:  // "Planet Scale -10%"
                 Assert.Equal(0.9f, Planet.transform.localScale.x, 3);
                 break;
@@ -166,9 +176,14 @@ public class PlanetMoonTests : FlowTest
                 for (int i = 0; i < 300; i++) Enemy(new Vector3(8f, 8f)).enemyHealth.HitMe(9999);
                 Assert.Contains(Object.FindObjectsOfType<Coin>(), c => Vector3.Distance(c.transform.position, m.transform.position) < 0.1f);
                 break;
-            case ESATELLITE.JUSTDOUBLE:       // "We are Twins": a second moon across the planet
+            case ESATELLITE.JUSTDOUBLE:       // "We are Twins": a second moon across the planet; each blows up where it is when the planet dies
                 Assert.Equal(2, Planet.myMoonTrans.Count);
                 Assert.Equal(new Vector3(-2f, 0f, 0f), Planet.myMoonTrans[1].localPosition);
+                while (Hp > 0) Planet.HitMe(null);
+                Vector3[] moons = null;
+                while (Planet.gameObject.activeSelf) { moons = Planet.myMoonTrans.Select(t => t.position).ToArray(); PlayerLoop.Step(0.02f); }
+                var blasts = Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("ExplosionParticle") && t.localScale.x < 0.5f);
+                Assert.All(moons, at => Assert.Single(blasts, b => Vector3.Distance(b.position, at) < 0.01f));
                 break;
             case ESATELLITE.SHOOTING:         // "I Can Shoot !": a shot from the moon straight outward
                 Planet.FireStop();
@@ -227,5 +242,133 @@ public class PlanetMoonTests : FlowTest
                 Assert.DoesNotContain("CoffeeMessageText", Run("wait 20"));
                 break;
         }
+    }
+
+    // The plain planets differ in size and slot count only: each played in turn from the garage.
+    [Fact]
+    public void PlainPlanetsStartWithTheirSizeSlotsAndThreeHearts()
+    {
+        foreach (var (planet, slots, size) in new[] { (EPlanet.PLANET_NORMAL, 3, 1f), (EPlanet.PLANET_SMALL, 3, 0.8f), (EPlanet.PLANET_BIG, 4, 1.35f), (EPlanet.PLANET_SOSMALL, 2, 0.6f) })
+        {
+            Pick(planet);
+            Assert.Equal(slots, Planet.spawnList.Count);
+            Assert.Equal(size, Planet.transform.FindChild("Model").lossyScale.x, 3);
+            Assert.Equal(3, Active("heartObjs"));
+            Assert.Single(Object.FindObjectsOfType<TurretBase>());
+            Run("click UIManager.GoHome", "wait 1.5");
+        }
+    }
+
+    // "Sometimes Find Gold At Shop": 20 coins when the 1% roll at the shop comes up.
+    [Fact]
+    public void JackpotMoonDropsTwentyCoinsAtTheShopOnALuckyRoll()
+    {
+        Pick(EPlanet.PLANET_NORMAL, ESATELLITE.LUCKYJACKPOTSHOP);
+        Invincible();
+        Run("wait 10.3", "click EnemyBoss.Die", "wait 0.5", "click GameManager.AddKey 1", "drag -5 -10");
+        Assert.True(GM.isNowShop);
+        var block = Get<GameObject>(UIManager.Instance, "touchBlockObj");
+        int coins = Count<Coin>("Coin");
+        while (block.activeSelf) { UnityEngine.Random.InitState(LuckySeed); PlayerLoop.Step(0.02f); }
+        Assert.Equal(coins + 20, Count<Coin>("Coin"));
+    }
+
+    // The roll is the first draw of its frame; this seed's first value is 0.03 on the 0-100 scale.
+    const int LuckySeed = 146;
+
+    static T Offer<T>(string field) where T : Item
+    {
+        var item = Get<GameObject>(GM, field);
+        item.SetActive(true);
+        item.transform.position = new Vector3(4f, -3f);
+        GM.AddCoin(100);
+        return item.GetComponent<T>();
+    }
+
+    // The buff item sold in the shop: paid for, then its kind applies.
+    [Theory]
+    [InlineData(EBuff.SCALEDOWN)]
+    [InlineData(EBuff.FASTSATELLITE)]
+    [InlineData(EBuff.LARGEOBJECT)]
+    [InlineData(EBuff.SLOWAURA)]
+    [InlineData(EBuff.SUPERFAST)]
+    public void BoughtBuffAppliesItsKind(EBuff kind)
+    {
+        Pick(EPlanet.PLANET_NORMAL);
+        Offer<Buff>("shopBuffObj").buffType = kind;
+        int coins = GM.GAMECOIN;
+        Run("drag 4 -3", "wait 1");
+        Assert.Equal(coins - 16, (int)GM.GAMECOIN);
+        switch (kind)
+        {
+            case EBuff.SCALEDOWN:
+                Assert.Equal(0.75f, Planet.transform.localScale.x, 3);
+                break;
+            case EBuff.FASTSATELLITE:
+                Assert.Equal(60f, Turned(Planet.satelliteTrans), 1);
+                break;
+            case EBuff.LARGEOBJECT:
+                Run("wait 0.3");
+                Assert.Contains(Object.FindObjectsOfType<Projectile>(), p => Mathf.Approximately(p.transform.localScale.x, 1.5f));
+                break;
+            case EBuff.SLOWAURA:
+                Planet.FireStop();
+                EnemyBase slowed = Enemy(Planet.transform.position + Vector3.up * 2.2f);
+                PlayerLoop.Run(0.06f);
+                Assert.True(Get<float>(slowed, "slowRatio") < 1f);
+                break;
+            case EBuff.SUPERFAST:
+                Assert.Equal(1.33f, Planet.attackSpeedRatio, 3);
+                break;
+        }
+    }
+
+    // Barriers take hits last in, first out; each burst acts on the enemies around, bosses only for some.
+    [Fact]
+    public void BarriersAbsorbHitsLastInFirstOutEachActingOnTheEnemiesAround()
+    {
+        Pick(EPlanet.PLANET_NORMAL);
+        Run("click EnemySpawnManager.SpawnStop");
+        Planet.FireStop();
+        Build.Set(Offer<Barrier>("shopBarrierObj"), "barrierType", EBarrier.FREEZE);
+        Run("drag 4 -3", "drag 0 0", "wait 1");
+        foreach (var b in new[] { EBarrier.SLOW, EBarrier.BOMB, EBarrier.DOUBLE }) GM.AddPlanetBarrier(b);
+        Assert.Equal(5, Planet.GetComponentsInChildren<BarrierBase>().Length);
+
+        EnemyBase Hit()
+        {
+            PlayerLoop.Run(0.5f);                                          // the last burst has faded
+            EnemyBase near = Enemy(new Vector3(3f, 0f));
+            Planet.HitMe(null);
+            PlayerLoop.Run(0.3f);
+            return near;
+        }
+        for (int i = 0; i < 2; i++)                                       // DOUBLE: two pushes
+            Assert.True(Hit().transform.position.x > 3.5f);
+        GameObject boss = null;
+        EnemySpawnManager.Instance.SpawnEnemyBoss(ref boss);
+        boss.transform.position = new Vector3(-3f, 0f);
+        Assert.True(Hit().isDie);                                         // BOMB kills, but not the boss
+        Assert.False(boss.GetComponent<EnemyBase>().isDie);
+        boss.SetActive(false);                                            // before it reaches the planet
+        Assert.Equal(0.2f, Get<float>(Hit(), "slowRatio"));               // SLOW
+        EnemyBase frozen = Hit();                                         // FREEZE
+        Assert.Equal(0f, Get<float>(frozen, "slowRatio"));
+        Assert.Equal(6, Hp);
+        Planet.HitMe(null);
+        Assert.Equal(5, Hp);
+    }
+
+    // The ad coin in the shop: the rewarded video calls back, 15 coins drop, and it is offered once.
+    [Fact]
+    public void AdCoinDropsFifteenCoinsAfterTheVideo()
+    {
+        Pick(EPlanet.PLANET_NORMAL);
+        var ad = Offer<ShowADSCoin>("shopShowADSObj");
+        int coins = GM.GAMECOIN;
+        Run("drag 4 -3", "drag 0 0", "wait 2");
+        Assert.True(GM.watchShopADS);
+        Assert.False(ad.gameObject.activeSelf);
+        Assert.True(GM.GAMECOIN - coins + Count<Coin>("Coin") >= 15);
     }
 }
