@@ -152,6 +152,13 @@ public class GameFlowTests : FlowTest
         Assert.Equal(6, Hp);
         Assert.True(GM.GAMECOIN > 0);
         Assert.Contains("CoinText = \"" + (int)GM.GAMECOIN + "\"", shown);
+
+        GM.AddKey(2);                                  // three is the cap: a fourth key is left lying
+        int lying = Count<Key>("Key");
+        GM.ItemDrop(Planet.transform.position, EItem.KEY);
+        Run("wait 0.5");
+        Assert.Equal(3, (int)GM.GAMEKEY);
+        Assert.Equal(lying + 1, Count<Key>("Key"));
     }
 
     [Fact]
@@ -187,6 +194,7 @@ public class GameFlowTests : FlowTest
         Assert.False(moon.activeSelf);
         Assert.Equal(coins - 50, (int)GM.GAMECOIN);
         Assert.True(PlayerInfo.Instance.IsClearAchievement(EAchievement.SHOPBUYMOON));
+        Assert.True(PlayerInfo.Instance.IsHaveMoon(ESATELLITE.LUCKYJACKPOTSHOP));
 
         Run("drag -6 -5", "wait 4");
         Assert.Equal(2, GM.WaveNum);

@@ -144,6 +144,7 @@ public class PlanetMoonTests : FlowTest
                 for (int i = 0; i < 150 && !last.GetComponent<EnemyBase>().isDie; i++) { last.transform.position = m.transform.position; PlayerLoop.Step(0.02f); }
                 Assert.True(last.GetComponent<EnemyBase>().isDie);
                 Assert.True(PlayerInfo.Instance.IsClearAchievement(EAchievement.BOSSKILLUSEMOON));
+                Assert.True(PlayerInfo.Instance.IsHaveMoon(ESATELLITE.SHOOTING));
                 break;
             case ESATELLITE.PLANETSCALEDOWN:  // "Planet Scale -10%"
                 Assert.Equal(0.9f, Planet.transform.localScale.x, 3);
