@@ -88,6 +88,7 @@ public static class MenuScene
         var planetName = B.Text(planetInfo, "PlanetName");
         var planetHearts = B.Text(planetInfo, "PlanetHeartCount");
         var moonName = B.Text(planetInfo, "MoonName");
+        var gemText = B.Text(g, "GemText");
         var playActive = B.Btn(g, "GameStart", "PLAY");
         var playInactive = B.Text(g, "PlayLocked", "LOCKED");
         var planetTab = B.Btn(g, "PlanetScrollOn", "PLANETS");
@@ -166,7 +167,7 @@ public static class MenuScene
         S("previewScrollBtnTrans", previewTab.transform); S("previewScrollBtnBlackObj", previewTabBlack);
         S("buffcheckPopupPopObj", buffPop); S("buffcheckPopupObj", buffPopup.gameObject); S("buffcheckPopupCanvas", buffPopup);
         S("cantBuyPopupObj", cantBuy);
-        S("planetNameText", planetName); S("planetHeartCountText", planetHearts); S("moonNameText", moonName);
+        S("planetNameText", planetName); S("planetHeartCountText", planetHearts); S("moonNameText", moonName); S("gemText", gemText);
         S("highScoreTexts", ranks);
         S("planetsObjs", planets);
         S("soundOn", soundOn); S("soundOff", soundOff); S("musicOn", musicOn); S("musicOff", musicOff);
@@ -200,6 +201,7 @@ public static class MenuScene
         var s = p.GetComponent<PlanetSlot>();
         B.Set(s, "planetImage", B.Image(p, "PlanetImage"));
         B.Set(s, "nameText", B.Text(p, "Name"));
+        B.Set(s, "contentText", B.Text(p, "Content"));
         var lockObj = B.Image(p, "Lock").gameObject;
         B.Set(s, "lockObj", lockObj);
         B.Set(s, "priceText", B.Text(lockObj, "Price"));

@@ -142,6 +142,9 @@ public class MainUIManager : MonoBehaviour
 	// 위성 이름
 	[SerializeField]
 	private Text moonNameText;
+	// 보석 텍스트
+	[SerializeField]
+	private Text gemText;
 
 	[Header("HighScore")]
 	[SerializeField]
@@ -190,6 +193,7 @@ public class MainUIManager : MonoBehaviour
 		moonNameText.gameObject.SetActive(false);
 		moonPositionObj.SetActive(false);
         InAppRefresh();
+        SetGemText(PlayerInfo.Instance.SHOWGEM);
 
         // 처음에 16개 붙여놓음
         if (planetSlotSrc)
@@ -733,6 +737,17 @@ public class MainUIManager : MonoBehaviour
 		moonScrollBtnBlackObj.SetActive(false);
 		previewScrollBtnBlackObj.SetActive(false);
 
+		// 인앱 버튼, 리스토어 버튼 온오프
+		if (inappButtonObj)
+		{
+			inappButtonObj.SetActive(false);
+		}
+
+		if (unInappButtonObj)
+		{
+			unInappButtonObj.SetActive(true);
+		}
+
 		// 인앱 창 켜기
 		inappScrollObj.SetActive(true);
 		inappScrollCanvas.alpha = 0.0f;
@@ -902,6 +917,11 @@ public class MainUIManager : MonoBehaviour
 		// becomes "x 0".
 		heartCount = heartCount / 2;        // 두개는 안뜨게
 		planetHeartCountText.text = string.Format("x {0}", heartCount);
+	}
+
+	public void SetGemText(int count)
+	{
+		gemText.text = count.ToString();
 	}
 
 	public void SetMoonName(string name)

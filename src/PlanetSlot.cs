@@ -13,6 +13,9 @@ public class PlanetSlot : MonoBehaviour
 	private Image planetImage;
 	[SerializeField]
 	private Text nameText;
+	// The planet's effect.
+	[SerializeField]
+	private Text contentText;
 	// Lock cover with the gem price, shown while the planet is not owned.
 	[SerializeField]
 	private GameObject lockObj;
@@ -27,6 +30,7 @@ public class PlanetSlot : MonoBehaviour
 		PlanetData planetData = PlayerInfo.Instance.GetPlanetData(planetType);
 		planetImage.sprite = PlayerInfo.Instance.GetPlanetSprite(planetType);
 		nameText.text = planetData.name;
+		contentText.text = planetData.content;
 		priceText.text = planetData.buyPrice.ToString();
 		RefreshLock();
 	}
@@ -34,6 +38,7 @@ public class PlanetSlot : MonoBehaviour
 	public void ThisUsed()
 	{
 		selectObj.SetActive(true);
+		MainUIManager.Instance.SetPlanetInfo(myPlanetType, GetHeartCount());
 		RefreshLock();
 	}
 
@@ -73,7 +78,6 @@ public class PlanetSlot : MonoBehaviour
 		// A planet not owned can be looked at, but the play button stays inactive.
 		playerInfo.myData.selectPlanet = myPlanetType;
 		playerInfo.SaveData();
-		mainUI.SetPlanetInfo(myPlanetType, GetHeartCount());
 		mainUI.camGoTarget.Find((int)myPlanetType);
 		if (playerInfo.IsHavePlanet(myPlanetType))
 		{

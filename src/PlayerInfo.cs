@@ -291,6 +291,10 @@ public class PlayerInfo : MonoBehaviour
             // Reads myData.gem on every frame, so gems added during the animation are still
             // reached by the end.
             SHOWGEM = (int)Mathf.Lerp(startCoin, myData.gem, ratio);
+            if (MainUIManager.Instance)
+            {
+                MainUIManager.Instance.SetGemText(SHOWGEM);
+            }
             if (ratio >= 1) break;
             yield return null;
         }

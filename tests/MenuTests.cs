@@ -45,21 +45,26 @@ public class MenuTests : GameTest
     public void APlanetNotOwnedIsBoughtWithGemsAndSelected()
     {
         Assert.Equal(16, Menu<List<PlanetSlot>>("planetSlotList").Select(p => p.myPlanetType).Distinct().Count());
-        string s = Run("click MainUIManager.MainToGarage", "click MainUIManager.CheatGem 50", "click PlanetSlot#1.OnClick", "show");
-        Assert.Contains("PlanetName = \"BloodSucker\"", s);
-        Assert.Contains("PlanetHeartCount = \"x 3\"", s);
+        string s = Run("click MainUIManager.CheatGem 75", "click MainUIManager.MainToGarage", "wait 0.3");
+        Assert.Contains("GemText = \"80\"", s);
+        Assert.Contains("PlanetSlot#1 = Name \"BloodSucker\", Content \"Heal HP Every\\n80 Kills\", Price \"15\"", s);
+        s = Run("click PlanetSlot#1.OnClick", "wait 0.3");
+        Assert.Contains("GemText = \"65\"", s);
         Assert.True(On("playButtonActiveObj"));
         Restart();
-        Assert.Equal(55 - 15, (int)Info.myData.gem);
+        Assert.Equal(80 - 15, (int)Info.myData.gem);
         Assert.True(Info.IsHavePlanet(EPlanet.PLANET_BLOOD));
-        Assert.Equal(EPlanet.PLANET_BLOOD, Info.myData.selectPlanet);
+        s = Run("click MainUIManager.MainToGarage", "show");
+        Assert.Contains("PlanetName = \"BloodSucker\"", s);
+        Assert.Contains("PlanetHeartCount = \"x 3\"", s);
     }
 
     [Fact]
     public void APlanetTooDearOpensCantBuySpendsNothingAndCannotBePlayed()
     {
-        string s = Run("click MainUIManager.MainToGarage", "click PlanetSlot#2.OnClick", "show");
+        string s = Run("click MainUIManager.MainToGarage", "click PlanetSlot#2.OnClick", "wait 0.3");
         Assert.True(On("cantBuyPopupObj"));
+        Assert.Contains("GemText = \"5\"", s);
         Assert.Contains("PlayLocked = \"LOCKED\"", s);
         Assert.False(On("playButtonActiveObj"));
         Restart();
@@ -175,10 +180,13 @@ public class MenuTests : GameTest
         string s = Run("click MainUIManager.BuyNOADS", "click MainUIManager.MainToGarage", "click MainUIManager.InAppScrollOn",
             "click MainUIManager.BuyCoffee", "click MainUIManager.Buy10Gem", "click MainUIManager.Buy45Gem", "click MainUIManager.Buy110Gem",
             "click MainUIManager.RequestRestore");
+        Assert.True(On("unInappButtonObj") && !On("inappButtonObj"));
         Assert.Equal(6, Regex.Matches(s, "store: purchase not completed \\(unpaid\\)").Count);
         Assert.Equal(saved, File.ReadAllText(prefs));
         Assert.Equal(5, (int)Info.myData.gem);
         Assert.True(On("adsButton") && On("inappCoffee") && !On("inappCoffeeSoldout"));
+        Run("click MainUIManager.PlanetScrollOn");
+        Assert.True(!On("unInappButtonObj") && On("inappButtonObj"));
     }
 
     [Fact]
