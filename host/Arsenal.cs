@@ -139,8 +139,6 @@ public static class Arsenal
         return all;
     }
 
-    public static GameObject Boss(int kind) { return Enemies.Boss(kind); }
-
     // Root: the script, a body, tag "Turret" and a pick-up trigger; "Model"; "CustomizeCollider2D" (ray-cast by the
     // change-turret popup); the muzzle "FireTrans" 0.5 above the slot, pointing out of the planet.
     static GameObject Base(ETurret t, Type type, out GameObject fire, string fireName = "FireTrans")
@@ -430,7 +428,6 @@ public static class Arsenal
     // ---- pools: every name the scripts ask ObjectPoolManager for
     public static void AddPools(GameObject poolManager)
     {
-        var pools = new List<KeyValuePair<string, GameObject>>();
         Action<string, int, Func<GameObject>> add = (name, size, build) =>
         {
             var pool = Build.Child(poolManager, "Pool " + name, typeof(EZObjectPool)).GetComponent<EZObjectPool>();

@@ -97,16 +97,16 @@ public static class Build
 
     public static AudioClip Clip(string name) { return new AudioClip(name, 1f); }
 
-    public static Text Text(GameObject parent, string name, string text = "")
+    public static Text Text(GameObject parent, string name, string text = "", bool active = true)
     {
-        var t = Child(parent, name, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        var t = Ui(parent, name, active, typeof(Text)).GetComponent<Text>();
         t.text = text;
         return t;
     }
 
-    public static Image Image(GameObject parent, string name)
+    public static Image Image(GameObject parent, string name, bool active = true)
     {
-        return Child(parent, name, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        return Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
     }
 
     public static T Circle<T>(GameObject go, float radius, bool trigger = true) where T : Collider2D

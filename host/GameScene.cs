@@ -1,34 +1,10 @@
 // The host building scene "MainGame" in code (managers, cameras, canvas, shop, portal, pools), because the scene/prefab assets are not here.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Build;
 
 public static class GameScene
 {
-    static Image Img(GameObject parent, string name, bool active = true)
-    {
-        var img = B.Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
-        img.sprite = B.Blank(name);
-        return img;
-    }
-
-    static Text Txt(GameObject parent, string name, string text = "", bool active = true)
-    {
-        var t = B.Ui(parent, name, active, typeof(Text)).GetComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
-    static GameObject Sprite(GameObject parent, string name, bool active = true, params Type[] comps)
-    {
-        var go = B.Go(name, parent, typeof(SpriteRenderer));
-        go.GetComponent<SpriteRenderer>().sprite = B.Blank(name);
-        foreach (var t in comps) go.AddComponent(t);
-        go.SetActive(active);
-        return go;
-    }
-
     static GameObject At(GameObject go, float x, float y) { go.transform.position = new Vector3(x, y, 0f); return go; }
 
     // The tutorial's two buttons, whose OnClick lists the scene wires: next page, and close (marked watched).
@@ -64,15 +40,15 @@ public static class GameScene
         ui.canvasRect = canvasRect;
 
         var hud = B.Ui(canvas, "MainGameUI", true, typeof(CanvasGroup));
-        var touch = Img(hud, "TouchScreen");
+        var touch = B.Image(hud, "TouchScreen");
         touch.color = new Color(1f, 1f, 1f, 0f);
         touch.gameObject.AddComponent<ScrollTouch>();
         ui.touchScreen = touch.GetComponent<ScrollTouch>();
         B.Set(ui, "mainGameObj", hud);
         B.Set(ui, "mainGameCanvas", hud);
-        B.Set(ui, "leftTimeText", Txt(hud, "LeftTimeText", "10:00"));
-        B.Set(ui, "waveNumText", Txt(hud, "WaveNumText", "1"));
-        B.Set(ui, "inGameCoinText", Txt(hud, "CoinText", "0"));
+        B.Set(ui, "leftTimeText", B.Text(hud, "LeftTimeText", "10:00"));
+        B.Set(ui, "waveNumText", B.Text(hud, "WaveNumText", "1"));
+        B.Set(ui, "inGameCoinText", B.Text(hud, "CoinText", "0"));
         B.Set(ui, "coinNumTextPos", B.Ui(hud, "CoinNumPos"));
         B.Set(ui, "inGameGemPos", B.Ui(hud, "GemNumPos"));
         var keys = B.Ui(hud, "Keys");
@@ -81,8 +57,8 @@ public static class GameScene
         var keyBlanks = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            keyImgs[i] = Img(keys, "Key" + i, false).gameObject;
-            keyBlanks[i] = Img(keys, "KeyBlank" + i).gameObject;
+            keyImgs[i] = B.Image(keys, "Key" + i, false).gameObject;
+            keyBlanks[i] = B.Image(keys, "KeyBlank" + i).gameObject;
         }
         B.Set(ui, "keyImages", keyImgs);
         B.Set(ui, "keyBlankImages", keyBlanks);
@@ -92,28 +68,28 @@ public static class GameScene
         var heartBlanks = new GameObject[12];
         for (int i = 0; i < 12; i++)
         {
-            heartObjs[i] = Img(hearts, "Heart" + i).gameObject;
+            heartObjs[i] = B.Image(hearts, "Heart" + i).gameObject;
             heartObjs[i].AddComponent<HeartScalePunch>();
-            heartBlanks[i] = Img(hearts, "HeartBlank" + i, false).gameObject;
+            heartBlanks[i] = B.Image(hearts, "HeartBlank" + i, false).gameObject;
         }
         B.Set(ui, "heartObjs", heartObjs);
         B.Set(ui, "heartBlankObjs", heartBlanks);
-        B.Set(ui, "heartHalfObj", Img(hearts, "HeartHalf", false).gameObject);
-        B.Set(ui, "chooseOneObj", Txt(hud, "ChooseOneText", "CHOOSE ONE !").gameObject);
+        B.Set(ui, "heartHalfObj", B.Image(hearts, "HeartHalf", false).gameObject);
+        B.Set(ui, "chooseOneObj", B.Text(hud, "ChooseOneText", "CHOOSE ONE !").gameObject);
         B.Btn(hud, "GamePause", "II");
 
         var tuto = B.Ui(canvas, "Tutorial", true, typeof(TutorialButtons));
         var tb = tuto.GetComponent<TutorialButtons>();
-        tb.page01 = Txt(tuto, "TutoPage01", "Drag The Planet\nTo Equip A Turret").gameObject;
+        tb.page01 = B.Text(tuto, "TutoPage01", "Drag The Planet\nTo Equip A Turret").gameObject;
         B.Btn(tb.page01, "TutorialButtons.Next", "NEXT");
-        tb.page02 = Txt(tuto, "TutoPage02", "Kill The Boss\nAnd Enter The Portal", false).gameObject;
+        tb.page02 = B.Text(tuto, "TutoPage02", "Kill The Boss\nAnd Enter The Portal", false).gameObject;
         B.Btn(tb.page02, "TutorialButtons.Close", "OK");
         B.Set(ui, "tutoObj", tuto);
         B.Set(ui, "tutoPage01", tb.page01);
         B.Set(ui, "tutoPage02", tb.page02);
 
         var pause = B.Ui(canvas, "PausePopup", false);
-        Txt(pause, "PauseText", "PAUSE");
+        B.Text(pause, "PauseText", "PAUSE");
         B.Btn(pause, "GamePause", "RESUME");
         B.Btn(pause, "GoHome", "HOME");
         B.Btn(pause, "TutorialsOn", "HOW TO PLAY");
@@ -125,13 +101,13 @@ public static class GameScene
 
         var popup = B.Ui(canvas, "ChangeTurretPopup", false, typeof(ChangeTurretPopup));
         var ctp = popup.GetComponent<ChangeTurretPopup>();
-        Txt(popup, "ChangeTurretText", "DRAG A TURRET\nTO THE TRASH");
+        B.Text(popup, "ChangeTurretText", "DRAG A TURRET\nTO THE TRASH");
         B.Btn(popup, "CustomizeModeOff", "CLOSE");
-        B.Set(ctp, "dragSlotImage", Img(popup, "DragSlotImage"));
-        B.Set(ctp, "newTurretSlotImage", Img(popup, "NewTurretSlotImage"));
-        B.Set(ctp, "newTurretNameText", Txt(popup, "NewTurretNameText"));
+        B.Set(ctp, "dragSlotImage", B.Image(popup, "DragSlotImage"));
+        B.Set(ctp, "newTurretSlotImage", B.Image(popup, "NewTurretSlotImage"));
+        B.Set(ctp, "newTurretNameText", B.Text(popup, "NewTurretNameText"));
         B.Set(ctp, "exploParticleSrc", Arsenal.Effect("TurretExploParticle", 1f));
-        var trash = Img(popup, "Trash").gameObject.AddComponent<Animator>();
+        var trash = B.Image(popup, "Trash").gameObject.AddComponent<Animator>();
         trash.updateMode = AnimatorUpdateMode.UnscaledTime;   // plays while time is stopped
         B.Set(ui, "trashAnim", trash);
         B.Set(ui, "changeTurretPopupObj", popup);
@@ -146,34 +122,34 @@ public static class GameScene
         string[] rankNames = { "1ST", "2ND", "3RD", "4TH", "5TH" };
         for (int i = 0; i < 5; i++)
         {
-            ranks[i] = Txt(score, "RankText" + i, rankNames[i]).gameObject.AddComponent<BlinkColorText>();
-            waveScores[i] = Txt(score, "WaveScoreText" + i, "000");
+            ranks[i] = B.Text(score, "RankText" + i, rankNames[i]).gameObject.AddComponent<BlinkColorText>();
+            waveScores[i] = B.Text(score, "WaveScoreText" + i, "000");
             scores[i] = waveScores[i].gameObject.AddComponent<BlinkColorText>();
             ranks[i].enabled = scores[i].enabled = false;
         }
         B.Set(ui, "waveScoreTexts", waveScores);
         B.Set(ui, "ranksText", ranks);
         B.Set(ui, "scoresText", scores);
-        B.Set(ui, "scoreWaveNumText", Txt(score, "ScoreWaveNumText", "00"));
-        B.Set(ui, "getGemCountText", Txt(score, "GetGemCountText", "00"));
+        B.Set(ui, "scoreWaveNumText", B.Text(score, "ScoreWaveNumText", "00"));
+        B.Set(ui, "getGemCountText", B.Text(score, "GetGemCountText", "00"));
         B.Set(ui, "scoreGemPos", B.Ui(score, "ScoreGemPos"));
         var getBtn = B.Btn(score, "RequestShowRewardADS", "FREE GEMS");
-        var gotBtn = Txt(score, "GotGemAdsButton", "GOT IT !", false).gameObject;
+        var gotBtn = B.Text(score, "GotGemAdsButton", "GOT IT !", false).gameObject;
         B.Btn(score, "GoMainSceneHome", "HOME");
         B.Btn(score, "GoMainGarageScene", "GARAGE");
         B.Set(ui, "scoreGetGemAdsButton", getBtn);
         B.Set(ui, "scoreGotGemAdsButton", gotBtn);
-        B.Set(ui, "showADBtnText", Txt(getBtn, "ShowADGemText", "3"));
-        B.Set(ui, "showADBtnText2", Txt(gotBtn, "GotADGemText", "3"));
-        B.Set(ui, "getGemAnimator", Img(score, "GetGemAnimation", false).gameObject.AddComponent<Animator>());
+        B.Set(ui, "showADBtnText", B.Text(getBtn, "ShowADGemText", "3"));
+        B.Set(ui, "showADBtnText2", B.Text(gotBtn, "GotADGemText", "3"));
+        B.Set(ui, "getGemAnimator", B.Image(score, "GetGemAnimation", false).gameObject.AddComponent<Animator>());
 
-        B.Set(ui, "bloodScreenImage", Img(canvas, "BloodScreen", false));
-        B.Set(ui, "blackScreenImage", Img(canvas, "BlackScreen", false));
+        B.Set(ui, "bloodScreenImage", B.Image(canvas, "BloodScreen", false));
+        B.Set(ui, "blackScreenImage", B.Image(canvas, "BlackScreen", false));
         B.Set(ui, "messageParentTrans", B.Ui(canvas, "Messages"));
-        var ufo = Img(canvas, "CoffeeUFO", false).gameObject;
+        var ufo = B.Image(canvas, "CoffeeUFO", false).gameObject;
         ui.coffeeUFOTrans = ufo.GetComponent<RectTransform>();
-        ui.coffeeMessageText = Txt(ufo, "CoffeeMessageText", "Turretz 2 ....?");
-        B.Set(ui, "touchBlockObj", Img(canvas, "TouchBlock", false).gameObject);
+        ui.coffeeMessageText = B.Text(ufo, "CoffeeMessageText", "Turretz 2 ....?");
+        B.Set(ui, "touchBlockObj", B.Image(canvas, "TouchBlock", false).gameObject);
         B.Set(ui, "getTurretAnimSrc", GamePrefabs.TurretMessage());
         B.Set(ui, "recipeMessageSrc", GamePrefabs.RecipeMessage());
         B.Set(ui, "numSrc", GamePrefabs.NumMessage());
@@ -210,7 +186,7 @@ public static class GameScene
 
         var portal = B.Go("NextWave", world, typeof(NextWave), typeof(Animator));
         var nw = portal.GetComponent<NextWave>();
-        Sprite(portal, "Model");
+        MenuScene.Sprite(portal, "Model", "Model", 0f, 0f);
         nw.col = B.Circle<CircleCollider2D>(portal, 1f);
         portal.layer = GamePrefabs.ItemLayer;
         B.Set(nw, "open", B.Blank("portal_open"));
@@ -219,7 +195,7 @@ public static class GameScene
         B.Set(gm, "nextWave", nw);
 
         var shop = B.Go("Shop", world, typeof(ShopObj), typeof(Animator));
-        Sprite(shop, "Model");
+        MenuScene.Sprite(shop, "Model", "Model", 0f, 0f);
         B.Circle<CircleCollider2D>(shop, 1.2f);
         shop.layer = GamePrefabs.ItemLayer;
         shop.GetComponent<ShopObj>().useKeyEffectSrc = Arsenal.Effect("UseKeyEffect", 1f);
@@ -234,20 +210,20 @@ public static class GameScene
         B.Set(gm, "shopBuffObj", GamePrefabs.ShopItem<Buff>(world, "ShopBuff", 16, canvasSrc).gameObject);
         B.Set(gm, "shopSpecialMoonObj", At(GamePrefabs.ShopItem<SpecialMoon>(world, "ShopSpecialMoon", 50, canvasSrc).gameObject, 0f, -1.5f));
         B.Set(gm, "shopShowADSObj", At(GamePrefabs.ShopItem<ShowADSCoin>(world, "ShopADSCoin", 0, canvasSrc, false).gameObject, 4f, -3f));
-        var seller = At(Sprite(world, "ShopSeller", false), 0f, 7f);
-        ui.shopsellerMessageText = Txt(seller, "SellerMessageText");   // the seller's speech bubble
+        var seller = MenuScene.Sprite(world, "ShopSeller", "ShopSeller", 0f, 7f, false);
+        ui.shopsellerMessageText = B.Text(seller, "SellerMessageText");   // the seller's speech bubble
         B.Set(gm, "shopSellerObj", seller);
         B.Set(gm, "shopItemSpawnTrans", At(B.Child(world, "ShopItemSpawn"), 0f, 1.6f).transform);
         B.Set(gm, "shopTurretSpawnTrans", At(B.Child(world, "ShopTurretSpawn"), 0f, 4f).transform);
-        B.Set(gm, "shopTeleParticleTrans", Sprite(world, "ShopTeleParticle", true, typeof(ParticleSystem)).transform);
+        B.Set(gm, "shopTeleParticleTrans", MenuScene.Sprite(world, "ShopTeleParticle", "ShopTeleParticle", 0f, 0f).AddComponent<ParticleSystem>().transform);
 
-        B.Set(gm, "goGuideObj", Sprite(world, "GoGuide", false));
-        B.Set(gm, "warningObj", Sprite(world, "BossWarning", false));
-        B.Set(gm, "firstGuideObj", At(Sprite(world, "FirstGuide"), 0f, 3.5f));
-        var bossGuide = At(Sprite(world, "FirstKillBossGuide"), 5f, -8f);
-        B.Set(ui, "firstKillBossGuideText", Txt(bossGuide, "FirstKillBossGuideText"));
+        B.Set(gm, "goGuideObj", MenuScene.Sprite(world, "GoGuide", "GoGuide", 0f, 0f, false));
+        B.Set(gm, "warningObj", MenuScene.Sprite(world, "BossWarning", "BossWarning", 0f, 0f, false));
+        B.Set(gm, "firstGuideObj", MenuScene.Sprite(world, "FirstGuide", "FirstGuide", 0f, 3.5f));
+        var bossGuide = MenuScene.Sprite(world, "FirstKillBossGuide", "FirstKillBossGuide", 5f, -8f);
+        B.Set(ui, "firstKillBossGuideText", B.Text(bossGuide, "FirstKillBossGuideText"));
         B.Set(gm, "firstKillBossGuideObj", bossGuide);
-        var warp = Sprite(world, "BossSpawnWarp");   // its particles play while it is shown
+        var warp = MenuScene.Sprite(world, "BossSpawnWarp", "BossSpawnWarp", 0f, 0f);   // its particles play while it is shown
         gm.bossSpawnWarpSpriteRenderer = warp.GetComponent<SpriteRenderer>();
         gm.bossSpawnEffectPS = B.Child(warp, "BossSpawnEffect", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 

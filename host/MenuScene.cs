@@ -13,11 +13,12 @@ public static class MenuScene
         return B.Ui(parent, name, active, typeof(CanvasGroup), typeof(Image)).GetComponent<CanvasGroup>();
     }
 
-    static GameObject Sprite(GameObject parent, string name, string sprite, float x, float y)
+    internal static GameObject Sprite(GameObject parent, string name, string sprite, float x, float y, bool active = true)
     {
-        var go = B.Child(parent, name, typeof(SpriteRenderer));
+        var go = B.Go(name, parent, typeof(SpriteRenderer));
         go.GetComponent<SpriteRenderer>().sprite = B.Blank(sprite);
         go.transform.localPosition = new Vector3(x, y, 0f);
+        go.SetActive(active);
         return go;
     }
 

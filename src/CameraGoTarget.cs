@@ -14,11 +14,6 @@ public class CameraGoTarget : MonoBehaviour
 
 	public void Find(int index)
 	{
-		if (index < 0 || index >= targetList.Count)
-		{
-			return;
-		}
-
 		// Only x changes: the camera keeps its height and depth.
 		Transform camTrans = Camera.main.transform;
 		Vector3 pos = camTrans.position;

@@ -95,14 +95,7 @@ public class PlanetSlot : MonoBehaviour
 	/// </summary>
 	private int GetHeartCount()
 	{
-		int index = (int)myPlanetType;
-		CameraGoTarget camGoTarget = MainUIManager.Instance.camGoTarget;
-		if (index >= camGoTarget.targetList.Count)
-		{
-			return 0;
-		}
-
-		PlanetBase planet = camGoTarget.targetList[index].GetComponentInChildren<PlanetBase>(true);
-		return planet ? planet.hpMax : 0;
+		Transform planetTrans = MainUIManager.Instance.camGoTarget.targetList[(int)myPlanetType];
+		return planetTrans.GetComponentInChildren<PlanetBase>(true).hpMax;
 	}
 }

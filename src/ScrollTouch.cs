@@ -25,7 +25,7 @@ public class ScrollTouch : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
     public void OnDrag(PointerEventData eventData)
     {
         // A released pointer (popup, pause, camera zoom) moves nothing until it is pressed again.
-        if (eventDataTemp == null || eventData == null)
+        if (eventDataTemp == null)
             return;
         eventDataTemp = eventData;
         if (targetTrans == null)

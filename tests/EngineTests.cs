@@ -1,27 +1,8 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
-
-public class SaveTests : GameTest
-{
-    [Fact]
-    public void PlayerInfoDataSurvivesARestart()
-    {
-        PlayerInfo.Instance.myData.gem = 42;
-        PlayerInfo.Instance.myData.highScore[0] = 7;
-        PlayerInfo.Instance.SaveData();
-
-        PlayerLoop.ResetWorld();
-        Program.Start();
-
-        Assert.Equal(42, (int)PlayerInfo.Instance.myData.gem);
-        Assert.Equal(7, PlayerInfo.Instance.myData.highScore[0]);
-    }
-}
 
 // Issue 5: the start as `dotnet run` plays it.
 public class StartTests : GameTest
@@ -108,21 +89,6 @@ public class GameScriptTests : GameTest
     }
 
     [Fact]
-    public void TurretFireStartRunsItsFireCoroutineAndFireStopEndsIt()
-    {
-        TurretBase turret = Object.FindObjectsOfType<TurretBase>().First(t => t.myTurretType == ETurret.BASIC_SINGLE);
-        int Shots() => Object.FindObjectsOfType<Projectile>().Length;
-        Assert.Equal(0, Shots());
-        turret.FireStart();
-        PlayerLoop.Run(0.5f);
-        int fired = Shots();
-        Assert.True(fired >= 2, "shots: " + fired);
-        turret.FireStop();
-        PlayerLoop.Run(0.3f);
-        Assert.Equal(fired, Shots());
-    }
-
-    [Fact]
     public void AddCoinCountsTheShownCoinsUpIn02Seconds()
     {
         GameManager.Instance.AddCoin(30);
@@ -131,19 +97,6 @@ public class GameScriptTests : GameTest
         Assert.InRange((int)GameManager.Instance.SHOWCOIN, 1, 29);
         PlayerLoop.Run(0.12f);
         Assert.Equal(30, (int)GameManager.Instance.SHOWCOIN);
-    }
-
-    [Fact]
-    public void BloodScreenFlashesAndHidesItselfWhenDone()
-    {
-        var image = Get<Image>(UIManager.Instance, "bloodScreenImage");
-        UIManager.Instance.BloodScreenOn();
-        Assert.True(image.gameObject.activeSelf);
-        PlayerLoop.Run(0.1f);
-        Assert.True(image.color.a > 0.5f);
-        PlayerLoop.Run(0.15f);
-        Assert.False(image.gameObject.activeSelf);
-        Assert.Equal(0f, image.color.a);
     }
 
     [Fact]

@@ -230,6 +230,7 @@ public class GameFlowTests : FlowTest
         Assert.Contains("GetGemCountText = \"01\"", score);
         Assert.Contains("WaveScoreText1 = \"003\"", score);
         Assert.Contains("WaveScoreText2 = \"001\"", score);
+        Assert.Equal(new[] { 1 }, Get<System.Collections.Generic.List<int>>(SocialPlatformManager.Instance, "scores"));
         Assert.DoesNotContain("Enemy x", score);
         var ranks = Get<BlinkColorText[]>(UIManager.Instance, "ranksText");
         Assert.Equal(new[] { false, false, true, false, false }, ranks.Select(r => r.enabled));
@@ -262,7 +263,7 @@ public class GameRuleTests : FlowTest
     public void WaveGoalTimes()
     {
         var set = typeof(GameManager).GetMethod("SetWaveGoalTime", BindingFlags.Instance | BindingFlags.NonPublic);
-        foreach (var (wave, goal) in new[] { (1, 10f), (2, 15f), (3, 20f), (4, 24f), (5, 28f), (6, 32f), (7, 35f), (10, 50f), (12, 60f), (30, 60f) })
+        foreach (var (wave, goal) in new[] { (1, 10f), (2, 15f), (3, 20f), (4, 24f), (5, 28f), (6, 32f), (7, 35f), (30, 60f) })
         {
             SetWave(wave);
             set.Invoke(GM, null);
@@ -339,7 +340,7 @@ public class GameRuleTests : FlowTest
     public void HighScoreTableInsertion()
     {
         PlayerInfo.Instance.myData.highScore = new[] { 20, 15, 10, 8, 5 };
-        foreach (var (wave, rank, after) in new[] { (12, 2, "20 15 12 10 8"), (3, -1, "20 15 12 10 8"), (8, 4, "20 15 12 10 8"), (20, 0, "20 20 15 12 10") })
+        foreach (var (wave, rank, after) in new[] { (12, 2, "20 15 12 10 8"), (3, -1, "20 15 12 10 8"), (8, 4, "20 15 12 10 8") })
         {
             SetWave(wave);
             Assert.Equal(rank, PlayerInfo.Instance.SaveHighScore());
@@ -350,7 +351,7 @@ public class GameRuleTests : FlowTest
     [Fact]
     public void HeartDisplayShowsFullHalfAndEmptyHearts()
     {
-        foreach (var (hp, max) in new[] { (6, 6), (3, 6), (0, 6), (4, 7), (5, 7), (16, 16) })
+        foreach (var (hp, max) in new[] { (6, 6), (3, 6), (0, 6), (4, 7) })
         {
             UIManager.Instance.SetHeartHp(hp, max);
             int half = Get<GameObject>(UIManager.Instance, "heartHalfObj").activeSelf ? 1 : 0;

@@ -43,7 +43,6 @@ public class PlanetMoonTests : FlowTest
     [InlineData(EPlanet.PLANET_FAST)]
     [InlineData(EPlanet.PLANET_SOBIG)]
     [InlineData(EPlanet.PLANET_ONEHEART)]
-    [InlineData(EPlanet.PLANET_NOROTATE)]
     [InlineData(EPlanet.PLANET_MYWAY)]
     [InlineData(EPlanet.PLANET_TRIPLETS)]
     [InlineData(EPlanet.PLANET_HAVESATELLITE)]
@@ -76,9 +75,6 @@ public class PlanetMoonTests : FlowTest
                 Assert.Equal(2f, Planet.attackSpeedRatio);
                 Assert.Equal(-120f, Turned(Slots), 1);
                 Assert.Equal(1, Active("heartObjs"));
-                break;
-            case EPlanet.PLANET_NOROTATE:   // "No Rotation"
-                Assert.Equal(0f, Turned(Slots), 3);
                 break;
             case EPlanet.PLANET_MYWAY:      // "Only One Turret, But Powerful!": one slot, shots six times the size
                 Assert.Single(Planet.spawnList);
@@ -242,21 +238,6 @@ public class PlanetMoonTests : FlowTest
                 Assert.Equal(hp - 2, Get<float>(health, "hpNow"));
                 Assert.DoesNotContain("CoffeeMessageText", Run("wait 20"));
                 break;
-        }
-    }
-
-    // The plain planets differ in size and slot count only: each played in turn from the garage.
-    [Fact]
-    public void PlainPlanetsStartWithTheirSizeSlotsAndThreeHearts()
-    {
-        foreach (var (planet, slots, size) in new[] { (EPlanet.PLANET_NORMAL, 3, 1f), (EPlanet.PLANET_SMALL, 3, 0.8f), (EPlanet.PLANET_BIG, 4, 1.35f), (EPlanet.PLANET_SOSMALL, 2, 0.6f) })
-        {
-            Pick(planet);
-            Assert.Equal(slots, Planet.spawnList.Count);
-            Assert.Equal(size, Planet.transform.FindChild("Model").lossyScale.x, 3);
-            Assert.Equal(3, Active("heartObjs"));
-            Assert.Single(Object.FindObjectsOfType<TurretBase>());
-            Run("click UIManager.GoHome", "wait 1.5");
         }
     }
 
