@@ -6,7 +6,5 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url) { System.Console.WriteLine("OpenURL: " + url); }
-
-        public static void Quit() { System.Console.WriteLine("Application.Quit"); }
     }
 }

@@ -31,10 +31,10 @@ namespace UnityEngine
 
     // A running coroutine. Waits: null and WaitForSeconds(scaled)/WaitForSecondsRealtime resume in a later frame
     // after Update; WaitUntil is tested when yielded, then once a frame; WaitForFixedUpdate after the next
-    // FixedUpdates; WaitForEndOfFrame after LateUpdate; a Coroutine or IEnumerator (run nested) when it ends.
+    // FixedUpdates; WaitForEndOfFrame after LateUpdate.
     public sealed class Coroutine : YieldInstruction
     {
-        enum Wait { Frame, Seconds, Realtime, Until, EndOfFrame, Fixed, Child, Async }
+        enum Wait { Frame, Seconds, Realtime, Until, EndOfFrame, Fixed }
 
         static readonly List<Coroutine> s_All = new List<Coroutine>();
         static long s_Pass;
@@ -48,8 +48,6 @@ namespace UnityEngine
         int m_Frame;
         long m_Pass;
         Func<bool> m_Until;
-        Coroutine m_Child, m_Parent;
-        AsyncOperation m_Async;
 
         Coroutine() { }
 
@@ -92,8 +90,6 @@ namespace UnityEngine
                 if (!more)
                 {
                     Stop();
-                    Coroutine p = m_Parent;
-                    if (p != null && !p.m_Done && p.m_Wait == Wait.Child && p.m_Child == this) p.Advance();
                     return;
                 }
                 m_Frame = Time.frameCount;
@@ -109,30 +105,9 @@ namespace UnityEngine
                         m_Until = w.m_Predicate;
                         if (Test()) continue;
                         return;
-                    case AsyncOperation op:
-                        if (op.isDone) continue;
-                        m_Wait = Wait.Async;
-                        m_Async = op;
-                        return;
-                    case Coroutine child:
-                        if (child.m_Done) continue;
-                        Await(child);
-                        return;
-                    case IEnumerator nested:
-                        Coroutine ch = Start(m_Owner, nested, null);
-                        if (ch == null || ch.m_Done) continue;
-                        Await(ch);
-                        return;
                     default: m_Wait = Wait.Frame; return;
                 }
             }
-        }
-
-        void Await(Coroutine child)
-        {
-            m_Wait = Wait.Child;
-            m_Child = child;
-            child.m_Parent = this;
         }
 
         bool Test()
@@ -155,7 +130,7 @@ namespace UnityEngine
             return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
         }
 
-        // After Update: null, seconds, realtime, WaitUntil and async operations.
+        // After Update: null, seconds, realtime and WaitUntil.
         internal static void RunFrame()
         {
             s_Pass++;
@@ -171,7 +146,6 @@ namespace UnityEngine
                     case Wait.Seconds: go = c.m_Frame < frame && Time.s_Time + 1e-5 >= c.m_Due; break;
                     case Wait.Realtime: go = c.m_Frame < frame && Time.s_Unscaled + 1e-5 >= c.m_Due; break;
                     case Wait.Until: go = c.m_Frame < frame && c.Test(); break;
-                    case Wait.Async: go = c.m_Async.isDone; break;
                     default: go = false; break;
                 }
                 if (go) c.Advance();

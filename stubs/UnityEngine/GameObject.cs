@@ -149,21 +149,6 @@ namespace UnityEngine
             return r;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject g in PlayerLoop.s_Objects)
-                if (g.m_Scene && !g.m_Destroyed && g.m_ActiveH && g.m_Tag == tag) return g;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject g in PlayerLoop.s_Objects)
-                if (g.m_Scene && !g.m_Destroyed && g.m_ActiveH && g.m_Tag == tag) list.Add(g);
-            return list.ToArray();
-        }
-
         // Calls the method on every component of this (active) object that has it, enabled or not, as Unity does.
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -174,7 +159,5 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
     }
 }

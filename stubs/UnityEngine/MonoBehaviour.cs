@@ -33,18 +33,6 @@ namespace UnityEngine
                 if (c.m_Name == methodName) c.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (m_Routines == null || routine == null) return;
-            foreach (Coroutine c in m_Routines.ToArray())
-                if (c.m_Routine == routine) c.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this) routine.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             if (m_Routines == null) return;
@@ -58,33 +46,21 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Name;
             public double Due;
-            public float Rate;
             public bool Dead;
         }
 
         static readonly List<Delayed> s_Delayed = new List<Delayed>();
 
-        public void Invoke(string methodName, float time) { AddDelayed(methodName, time, 0f); }
+        public void Invoke(string methodName, float time) { AddDelayed(methodName, time); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (repeatRate <= 0f) Debug.LogError("InvokeRepeating: repeat rate must be positive");
-            else AddDelayed(methodName, time, repeatRate);
-        }
-
-        void AddDelayed(string methodName, float time, float rate)
+        void AddDelayed(string methodName, float time)
         {
             if (PlayerLoop.Method(GetType(), methodName, 0) == null)
             {
                 Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            s_Delayed.Add(new Delayed { Owner = this, Name = methodName, Due = Time.s_Time + time, Rate = rate });
-        }
-
-        public void CancelInvoke()
-        {
-            foreach (Delayed d in s_Delayed) if (ReferenceEquals(d.Owner, this)) d.Dead = true;
+            s_Delayed.Add(new Delayed { Owner = this, Name = methodName, Due = Time.s_Time + time });
         }
 
         public void CancelInvoke(string methodName)
@@ -106,7 +82,7 @@ namespace UnityEngine
                 if (d.Dead) continue;
                 if (d.Owner.m_Destroyed) { d.Dead = true; continue; }
                 if (Time.s_Time + 1e-5 < d.Due) continue;
-                if (d.Rate > 0f) d.Due += d.Rate; else d.Dead = true;
+                d.Dead = true;
                 PlayerLoop.Call(d.Owner, PlayerLoop.Method(d.Owner.GetType(), d.Name, 0));
             }
             s_Delayed.RemoveAll(d => d.Dead);

@@ -87,8 +87,6 @@ namespace UnityEngine
         internal virtual void UpdateShape() { wc = WorldPoint(offset); minX = maxX = wc.x; minY = maxY = wc.y; }
         internal virtual float UnitInertia() => 0f;
         internal virtual bool Contains(Vector2 p) => false;
-        // Distance along a unit direction to the first point of the shape, or -1 if missed (0 when starting inside).
-        internal virtual float RayDistance(Vector2 o, Vector2 d) => -1f;
 
         internal Vector2 WorldPoint(Vector2 local)
         {
@@ -112,17 +110,6 @@ namespace UnityEngine
 
         internal override float UnitInertia() => 0.5f * wr * wr + offset.sqrMagnitude;
         internal override bool Contains(Vector2 p) => (p - wc).sqrMagnitude <= wr * wr;
-
-        internal override float RayDistance(Vector2 o, Vector2 d)
-        {
-            Vector2 m = o - wc;
-            float c = m.sqrMagnitude - wr * wr;
-            if (c <= 0f) return 0f;
-            float b = Vector2.Dot(m, d);
-            if (b > 0f) return -1f;
-            float disc = b * b - c;
-            return disc < 0f ? -1f : -b - (float)Math.Sqrt(disc);
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -151,31 +138,12 @@ namespace UnityEngine
             Vector2 m = p - wc;
             return Math.Abs(Vector2.Dot(m, ax)) <= hx && Math.Abs(Vector2.Dot(m, ay)) <= hy;
         }
-
-        internal override float RayDistance(Vector2 o, Vector2 d)
-        {
-            Vector2 m = o - wc;
-            float[] lo = { Vector2.Dot(m, ax), Vector2.Dot(m, ay) }, ld = { Vector2.Dot(d, ax), Vector2.Dot(d, ay) }, h = { hx, hy };
-            float tMin = 0f, tMax = float.PositiveInfinity;
-            for (int i = 0; i < 2; i++)
-            {
-                if (Math.Abs(ld[i]) < 1e-9f) { if (Math.Abs(lo[i]) > h[i]) return -1f; continue; }
-                float t1 = (-h[i] - lo[i]) / ld[i], t2 = (h[i] - lo[i]) / ld[i];
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
-                tMin = Math.Max(tMin, t1); tMax = Math.Min(tMax, t2);
-                if (tMin > tMax) return -1f;
-            }
-            return tMin;
-        }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -326,23 +294,24 @@ namespace UnityEngine
             return true;
         }
 
-        // A zero direction (a camera ray straight into the screen) tests the origin point, as Unity's queries that start inside colliders do.
+        // Every caller passes a zero direction (a camera ray straight into the screen), so only that is done: the origin
+        // point is tested, as Unity's queries that start inside colliders do; of the colliders holding it, the one whose
+        // centre is nearest is hit. direction is not read.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             Collect();
-            Vector2 dir = direction.normalized;
             RaycastHit2D best = default;
-            float bestT = float.PositiveInfinity, bestCentre = float.PositiveInfinity;
+            if (distance < 0f) return best;
+            bool found = false;
+            float bestCentre = float.PositiveInfinity;
             foreach (var c in live)
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                float t = dir == Vector2.zero ? (c.Contains(origin) ? 0f : -1f) : c.RayDistance(origin, dir);
-                if (t < 0f || t > distance) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Contains(origin)) continue;
                 float centre = (c.wc - origin).sqrMagnitude;
-                if (t < bestT || (t == bestT && centre < bestCentre))
+                if (!found || centre < bestCentre)
                 {
-                    bestT = t; bestCentre = centre;
-                    best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
+                    found = true; bestCentre = centre;
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;

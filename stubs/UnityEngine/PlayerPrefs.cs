@@ -81,24 +81,12 @@ namespace UnityEngine
             return s != null ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string s = Get(key, 'f');
-            return s != null ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 
         public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, 's', value); }
 
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (Data.Remove(key)) Save();
-        }
 
         public static void DeleteAll()
         {

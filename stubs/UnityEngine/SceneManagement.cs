@@ -44,13 +44,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex) { Queue(sceneBuildIndex, sceneBuildIndex.ToString(), null); }
 
-        public static void LoadScene(string sceneName) { Queue(IndexOf(sceneName), sceneName, null); }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return Queue(sceneBuildIndex, sceneBuildIndex.ToString(), new AsyncOperation());
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Queue(IndexOf(sceneName), sceneName, new AsyncOperation()); }
 
         static int IndexOf(string name)

@@ -33,7 +33,6 @@ namespace UnityEngine
         public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromTo(Vector3.right, value); } }
@@ -148,10 +147,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int childCount => m_Children.Count;
-
-        public Transform GetChild(int index) { return m_Children[index]; }
-
         // Finds a child by name, or by a path of names separated by '/'; inactive children count.
         public Transform Find(string n)
         {
@@ -167,8 +162,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string n) { return Find(n); }
-
-        public int GetSiblingIndex() { return m_Parent is null ? 0 : m_Parent.m_Children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
