@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.EventSystems pointer events, UnityEngine.Events, UnityEngine.SocialPlatforms): headless, written from the project's calls.
-using System;
 
 namespace UnityEngine.EventSystems
 {

@@ -143,9 +143,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     [Serializable]
@@ -301,16 +298,14 @@ namespace UnityEngine
         {
             Collect();
             RaycastHit2D best = default;
-            if (distance < 0f) return best;
-            bool found = false;
             float bestCentre = float.PositiveInfinity;
             foreach (var c in live)
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Contains(origin)) continue;
                 float centre = (c.wc - origin).sqrMagnitude;
-                if (!found || centre < bestCentre)
+                if (centre < bestCentre)
                 {
-                    found = true; bestCentre = centre;
+                    bestCentre = centre;
                     best = new RaycastHit2D { collider = c };
                 }
             }
