@@ -11,6 +11,7 @@ public class BarrierBombObj : BarrierObjBase {
         enemy.Push(pushVector.normalized, power, 0.3f);
 
         // The large damage value makes the hit lethal in one go.
-        enemy.enemyHealth.HitMe(999999f);
+        if (enemy.enemyHealth) // enemies without health have a null enemyHealth
+            enemy.enemyHealth.HitMe(999999f);
     }
 }

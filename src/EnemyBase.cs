@@ -59,8 +59,7 @@ public class EnemyBase : MonoBehaviour
         rigidbody2D = GetComponent<Rigidbody2D>();
         collider2D = GetComponentInChildren<Collider2D>();
         spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
-        // Null when there is no child named "Model"; the preview methods check for that, except
-        // StopPreviewMove.
+        // Null when there is no child named "Model"; the preview methods check for that.
         modelTrans = transform.FindChild("Model");
         isDie = false;
     }
@@ -295,13 +294,15 @@ public class EnemyBase : MonoBehaviour
 
     /// <summary>
     /// Knocks the enemy back opposite its last move direction by dist units over 0.5 seconds.
-    /// ReMove then clears isMovePause after stopTime; this method does not set it.
+    /// ReMove then clears isMovePause after stopTime, unless a pending resume (from Emp) is kept;
+    /// this method does not set it.
     /// </summary>
     public void Push(float dist = 1.0f, float stopTime = 0.0f)
     {
         transform.DOMove(-moveDir * dist, 0.5f).SetEase(Ease.OutCubic).SetRelative().OnComplete(() =>
         {
-            Invoke("ReMove", stopTime);
+            if (!IsInvoking("ReMove"))
+                Invoke("ReMove", stopTime);
         });
     }
 
@@ -311,19 +312,20 @@ public class EnemyBase : MonoBehaviour
         // spread out.
         transform.DOMove(moveDir * dist * UnityEngine.Random.Range(0.8f, 1f), 0.5f).SetEase(Ease.OutCubic).SetRelative().OnComplete(() =>
         {
-            Invoke("ReMove", stopTime);
+            if (!IsInvoking("ReMove"))
+                Invoke("ReMove", stopTime);
         });
     }
 
     /// <summary>
-    /// DOKill stops any fade in progress, including Disappear's, so the red flash is not
-    /// overwritten; the colour returns to white 0.1 seconds later.
+    /// DOKill completes any fade in progress, so the red flash is not overwritten and a Disappear
+    /// fade still deactivates the object; the colour returns to white 0.1 seconds later.
     /// </summary>
     public void HitRedColor()
     {
         foreach (SpriteRenderer spriteRenderer in spriteRenderers)
         {
-            spriteRenderer.DOKill();
+            spriteRenderer.DOKill(true);
             spriteRenderer.color = Color.red;
         }
 
@@ -366,14 +368,14 @@ public class EnemyBase : MonoBehaviour
         StartCoroutine("PreviewMoveCorouVertical");
     }
 
-    /// <summary>
-    /// Unlike the other preview methods this reads modelTrans without a null check.
-    /// </summary>
     public void StopPreviewMove()
     {
         StopAllCoroutines();
         transform.localPosition = Vector3.zero;
-        modelTrans.up = Vector3.down;
+        if (modelTrans != null)     // 방향 수정
+        {
+            modelTrans.up = Vector3.down;
+        }
         StartCoroutine("PreviewStopMove");
     }
 

@@ -162,6 +162,16 @@ public class EnemyEyeChargerBoss : EnemyBase
     }
 
     /// <summary>
+    /// A death mid-charge stops WaitMoveStop before its end, so the wall box and the charge's speed
+    /// are reset here as it would.
+    /// </summary>
+    protected override void DieDirection()
+    {
+        GameManager.Instance.wallBox.Off();
+        rigidbody2D.velocity = Vector3.zero;
+    }
+
+    /// <summary>
     /// Stops homing and shows the animated model while the charge plays; the wall box is switched
     /// on until the charge ends.
     /// </summary>

@@ -38,6 +38,8 @@ public class EnemyMine : MonoBehaviour {
         // go off where it spawns.
         collider2D.enabled = false;
         spriteRenderer.sortingOrder = 20;
+        // A reused mine blinks at normal speed again after a self-explosion sped it up.
+        anim.speed = 1f;
 
         if (IsInvoking("SelfExplosion")) {
             CancelInvoke("SelfExplosion");

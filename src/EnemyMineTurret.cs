@@ -108,6 +108,10 @@ public class EnemyMineTurret : TurretBase {
             // Launches along the mine's own up axis, which matches the muzzle's rotation after the
             // last pin.
             projectile.Fire(projectile.transform.up);
+            // Launched, so no longer held: a later FireStop or FireStart leaves it in play.
+            if (projectileTrans == newObj.transform) {
+                projectileTrans = null;
+            }
         }
     }
 }

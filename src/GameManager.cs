@@ -517,10 +517,14 @@ public class GameManager : MonoBehaviour
             bossComp.Die();
         }
 
+        // Entries can already be null if a turret was destroyed elsewhere, hence the check.
         for (int i = 0; i < spawnTurretList.Count; i++)
         {
-            ExplosionParticle(spawnTurretList[i].transform.position, Quaternion.identity, 1.0f);
-            Destroy(spawnTurretList[i]);
+            if (spawnTurretList[i] != null)
+            {
+                ExplosionParticle(spawnTurretList[i].transform.position, Quaternion.identity, 1.0f);
+                Destroy(spawnTurretList[i]);
+            }
         }
         spawnTurretList.Clear();
 

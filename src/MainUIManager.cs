@@ -435,6 +435,7 @@ public class MainUIManager : MonoBehaviour
 		});
 
 		garageObj.SetActive(true);
+		garageCanvas.DOKill(); // a fade-out still pending here would hide it again
 		garageCanvas.alpha = 0.0f;
 		garageCanvas.DOFade(1.0f, 0.2f);
 		planetsObjs.SetActive(true);
@@ -464,6 +465,7 @@ public class MainUIManager : MonoBehaviour
 		});
 
 		mainObj.SetActive(true);
+		mainCanvas.DOKill();
 		mainCanvas.alpha = 0.0f;
 		mainCanvas.DOFade(1.0f, 0.2f);
 		planetsObjs.SetActive(false);
@@ -478,6 +480,7 @@ public class MainUIManager : MonoBehaviour
 		});
 
 		highScoreObj.SetActive(true);
+		highScoreCanvas.DOKill();
 		highScoreCanvas.alpha = 0.0f;
 		highScoreCanvas.DOFade(1.0f, 0.2f);
 
@@ -492,6 +495,7 @@ public class MainUIManager : MonoBehaviour
 		});
 
 		mainObj.SetActive(true);
+		mainCanvas.DOKill();
 		mainCanvas.alpha = 0.0f;
 		mainCanvas.DOFade(1.0f, 0.2f);
 	}
@@ -509,6 +513,7 @@ public class MainUIManager : MonoBehaviour
     public void HighScoreToCredit()
     {
         creditsObj.SetActive(true);
+        creditsCanvas.DOKill();
         creditsCanvas.alpha = 0.0f;
         creditsCanvas.DOFade(1.0f, 0.2f);
 	}
@@ -610,6 +615,7 @@ public class MainUIManager : MonoBehaviour
 
 		// 달데이터 UI 켜기
 		moonScrollObj.SetActive(true);
+		moonScrollCanvas.DOKill(); // a fade-out still pending here would hide it again
 		moonScrollCanvas.alpha = 0.0f;
 		moonScrollCanvas.DOFade(1.0f, 0.2f);
 
@@ -682,6 +688,7 @@ public class MainUIManager : MonoBehaviour
 
 		// 행성 데이터 UI 켜기
 		planetScrollObj.SetActive(true);
+		planetScrollCanvas.DOKill();
 		planetScrollCanvas.alpha = 0.0f;
 		planetScrollCanvas.DOFade(1.0f, 0.2f);
 
@@ -750,6 +757,7 @@ public class MainUIManager : MonoBehaviour
 
 		// 인앱 창 켜기
 		inappScrollObj.SetActive(true);
+		inappScrollCanvas.DOKill();
 		inappScrollCanvas.alpha = 0.0f;
 		inappScrollCanvas.DOFade(1.0f, 0.2f);
 
@@ -803,6 +811,7 @@ public class MainUIManager : MonoBehaviour
 		}
 
 		previewTurretScrollObj.SetActive(true);
+		previewTurretScrollCanvas.DOKill();
 		previewTurretScrollCanvas.alpha = 0.0f;
 		previewTurretScrollCanvas.DOFade(1.0f, 0.2f);
 

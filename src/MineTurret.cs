@@ -41,7 +41,8 @@ public class MineTurret : TurretBase
 		targetScale = 1.5f;
 		exploScale = 3.5f;
 		fireCoolTime = 2.5f;
-        // Drops the reference to the mine still held from the previous round after hiding it.
+        // Drops the reference to the mine still held (not yet launched) from the previous round
+        // after hiding it.
         projectileTrans = null;
     }
 
@@ -141,6 +142,9 @@ public class MineTurret : TurretBase
             // Launches along the mine's own up axis, which matches the fire point's rotation
             // copied in the hold loop.
             projectile.Fire(projectile.transform.up);
+            // Launched, so no longer held: a later FireStop or FireStart leaves it in play.
+            if (projectileTrans == newObj.transform)
+                projectileTrans = null;
 
         }
     }

@@ -20,7 +20,7 @@ public class NextWave : MonoBehaviour {
 
     void Awake()
     {
-        if (col == null)
+        if (col != null)
         {
             col.enabled = false;
         }

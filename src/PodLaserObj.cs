@@ -35,6 +35,7 @@ public class PodLaserObj : MonoBehaviour
         laserCannonTrans.localPosition = new Vector3(0, -0.07f, 0);
         laserObjTrans.localScale = Vector3.one;
         laserHeadTrans.localScale = new Vector3(1, 0, 1);
+        enemyHealthSet.Clear();
     }
 
     public void Fire(Vector3 dir)
@@ -125,13 +126,11 @@ public class PodLaserObj : MonoBehaviour
 
         if (enemyHealth != null)
         {
-            // First contact hits at once; later hits come from the stay timer.
+            // First contact hits at once; later hits come from the stay timer, which starts again
+            // from 0 on each entry.
             enemyHealth.HitMe(damage);
 
-            if (!enemyHealthSet.ContainsKey(enemyHealth))
-            {
-                enemyHealthSet.Add(enemyHealth, 0);
-            }
+            enemyHealthSet[enemyHealth] = 0;
         }
     }
 

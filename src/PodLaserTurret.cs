@@ -138,6 +138,9 @@ public class PodLaserTurret : TurretBase
             // Guards the launch, since the component may be absent.
             if(projectile)
                 projectile.Fire(projectile.transform.up);
+            // Launched, so no longer held: a later FireStop or FireStart leaves it in play.
+            if (projectileTrans == newObj.transform)
+                projectileTrans = null;
 
         }
     }

@@ -48,6 +48,7 @@ public class PushTurret : TurretBase
         fireTrans.localPosition = new Vector3(0.0f, 0.54f, 0.0f);
         loopBarTrans.DOKill(false);
         loopBarTrans.localScale = Vector3.one;
+        plateCol.enabled = false;
         StopCoroutine("CoolTimeCorou");
         StartCoroutine("CoolTimeCorou");
     }
@@ -58,6 +59,7 @@ public class PushTurret : TurretBase
         fireTrans.localPosition = new Vector3(0.0f, 0.54f, 0.0f);
         loopBarTrans.DOKill(false);
         loopBarTrans.localScale = Vector3.one;
+        plateCol.enabled = false;
         StopCoroutine("CoolTimeCorou");
     }
     

@@ -61,7 +61,12 @@ public class VenusTurret : TurretBase {
     protected override void OnEnable() {
         base.OnEnable();
 
-        // A re-enabled turret must not keep the target from its last use.
+        // A re-enabled turret must not keep the target from its last use; one held when it was
+        // disabled is released with its collider back on.
+        if (targetEnemy && !targetEnemy.isPreviewEnemy) {
+            targetEnemy.collider2D.enabled = true;
+        }
+        isReadyToFire = true;
         targetTrans = null;
         targetEnemy = null;
     }
