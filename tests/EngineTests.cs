@@ -88,6 +88,37 @@ public class GameScriptTests : GameTest
         Assert.Same(enemy.gameObject, again);
     }
 
+    // Hit during its fade-out at 13 s, an enemy still leaves play.
+    [Fact]
+    public void AnEnemyHitWhileFadingOutStillLeaves()
+    {
+        Assert.True(ObjectPoolManager.TryGetNextObject("Enemy", Planet + new Vector3(0f, 8f, 0f), Quaternion.identity, out GameObject go));
+        var enemy = go.GetComponent<EnemyBase>();
+        enemy.enemyHealth.SetHp(100);
+        PlayerLoop.Run(13.1f);
+        enemy.enemyHealth.HitMe(1f);
+        PlayerLoop.Run(1f);
+        Assert.False(go.activeSelf);
+    }
+
+    // A pooled delayed shot handed out again before its delay ended drops its zone only after the
+    // new shot's delay.
+    [Fact]
+    public void AReusedDelayedShotDropsItsZoneOnlyAfterItsOwnDelay()
+    {
+        Assert.True(ObjectPoolManager.TryGetNextObject("ProjectileDam", Planet, Quaternion.identity, out GameObject first));
+        first.GetComponent<ProjectileDam>().Fire(Vector3.up, 0.5f);
+        PlayerLoop.Run(0.3f);
+        first.SetActive(false);                                          // gone off screen
+        Assert.True(ObjectPoolManager.TryGetNextObject("ProjectileDam", Planet, Quaternion.identity, out GameObject again));
+        Assert.Same(first, again);
+        again.GetComponent<ProjectileDam>().Fire(Vector3.up, 0.5f);
+        PlayerLoop.Run(0.3f);
+        Assert.Null(Object.FindObjectOfType<DamagingObj>());
+        PlayerLoop.Run(0.3f);
+        Assert.NotNull(Object.FindObjectOfType<DamagingObj>());
+    }
+
     [Fact]
     public void AddCoinCountsTheShownCoinsUpIn02Seconds()
     {

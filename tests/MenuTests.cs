@@ -25,6 +25,8 @@ public class MenuTests : GameTest
     public void ScreensSwitchOffOnlyWhenTheirFadeEndsAndHighScoresShowThreeDigits()
     {
         Info.myData.highScore = new[] { 21, 7, 3, 0, 0 };
+        Run("click MainUIManager.MainToGarage", "wait 0.1", "click MainUIManager.GarageToMain", "wait 0.3");
+        Assert.True(On("mainObj") && !On("garageObj"));                  // back before the fade ended
         Run("click MainUIManager.MainToGarage");
         Assert.True(On("mainObj") && On("garageObj"));
         Run("wait 0.3");
@@ -110,6 +112,18 @@ public class MenuTests : GameTest
         Run("click TurretSlot#3.OnClick");
         Assert.False(On("touchBlockObj"));
         Assert.True(enemy.localPosition.y > -0.1f, "tapped again: restarted from the top");
+    }
+
+    // A preview enemy without a "Model" child still walks back to its place when stopped.
+    [Fact]
+    public void AStoppedPreviewEnemyWithoutAModelReturnsToItsPlace()
+    {
+        EnemyBase enemy = Husk(Vector3.zero);
+        enemy.isPreviewEnemy = true;
+        enemy.StopPreviewMove();
+        enemy.transform.localPosition = new Vector3(1f, 0f, 0f);
+        PlayerLoop.Run(1f);
+        Assert.Equal(Vector3.zero, enemy.transform.localPosition);
     }
 
     [Fact]

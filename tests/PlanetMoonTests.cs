@@ -330,8 +330,16 @@ public class PlanetMoonTests : FlowTest
         GameObject boss = null;
         EnemySpawnManager.Instance.SpawnEnemyBoss(ref boss);
         boss.transform.position = new Vector3(-3f, 0f);
+        EnemyBase husk = Husk(new Vector3(0f, 3f));
+        var errors = new System.IO.StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
         Assert.True(Hit().isDie);                                         // BOMB kills, but not the boss
+        System.Console.SetError(stderr);
         Assert.False(boss.GetComponent<EnemyBase>().isDie);
+        Assert.True(husk.transform.position.y > 3.5f);                    // pushed; it has no health to take
+        Assert.DoesNotContain("Exception", errors.ToString());
+        husk.gameObject.SetActive(false);
         boss.SetActive(false);                                            // before it reaches the planet
         Assert.Equal(0.2f, Get<float>(Hit(), "slowRatio"));               // SLOW
         EnemyBase frozen = Hit();                                         // FREEZE

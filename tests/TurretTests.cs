@@ -120,6 +120,30 @@ public class TurretTests : GameTest
         Assert.True(held > 0);
     }
 
+    // FireStop (a swap or a new mount restarts every turret) takes back only what is still held:
+    // a mine or pod already launched stays in play, and the push plate's collider goes off with it.
+    [Theory]
+    [InlineData(ETurret.MINE)]
+    [InlineData(ETurret.PODLASER)]
+    [InlineData(ETurret.PUSH)]
+    public void FireStopLeavesLaunchedShotsInPlayAndRetractsThePushPlate(ETurret type)
+    {
+        TurretBase turret = Only(type);
+        if (turret is PushTurret push)
+        {
+            Assert.True(Until(() => push.plateCol.enabled, 3f));
+            Run("click PlanetBase.FireStop");
+            Assert.False(push.plateCol.enabled);
+            return;
+        }
+        Transform muzzle = turret.transform.FindChild("FireTrans"), shot = null;
+        Assert.True(Until(() => (shot = UnityEngine.Object.FindObjectsOfType<Mine>().Select(c => c.transform)
+            .Concat(UnityEngine.Object.FindObjectsOfType<PodLaserObj>().Select(c => c.transform))
+            .FirstOrDefault(s => Vector3.Distance(s.position, muzzle.position) > 0.5f)) != null, 5f));
+        Run("click PlanetBase.FireStop");
+        Assert.True(shot.gameObject.activeSelf);
+    }
+
     [Theory]
     [InlineData(ETurret.LASER, 3f)]
     [InlineData(ETurret.DRILL, 0.5f)]
@@ -298,6 +322,21 @@ public class TurretTests : GameTest
         Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Projectile>().Any(s => s.name == "ProjectileLaser(Clone)"), 1.5f));   // the new one fires
     }
 
+    // A new turret dropped from the change popup is destroyed while still listed as debris; game
+    // over still clears the field and shows the score screen.
+    [Fact]
+    public void GameOverAfterThePopupsNewTurretWasDestroyedShowsTheScore()
+    {
+        StartGame(EPlanet.PLANET_NORMAL);
+        Mount(ETurret.LASER, 3f, -3f);
+        Mount(ETurret.DRILL, -3f, -3f);
+        Mount(ETurret.BASIC_MULTI, 0f, -6f);
+        Run("click GameManager.SpawnSpaceGarbageTurret RAPID 0,4 0 true", "wait 0.2", "drag 0 4", "wait 0.5");
+        Run("click UIManager.TryDestroyPlanetTempTurret", "click UIManager.CustomizeModeOff", "wait 1.5");
+        string score = Run("click GameManager.GameOver", "wait 3.6");
+        Assert.Contains("ScoreWaveNumText = \"01\"", score);
+    }
+
     // A boss from its pool as the spawner sends it, above the planet; the game is not started, so
     // no other enemy comes and nothing fires back.
     static EnemyBase Boss(string pool, Vector3 at)
@@ -323,6 +362,22 @@ public class TurretTests : GameTest
             return Planet.isTriggerStay || (fired && Hearts < 20);
         }, 16f), "hearts " + Hearts + ", fired " + fired);
         Assert.False(Planet.isTriggerStay);   // the boss itself never touched the planet
+    }
+
+    // Killed while its charge still carries it: the walls of the charge go off and it keeps no speed.
+    [Fact]
+    public void AChargerBossKilledMidChargeLeavesNoWallsAndNoSpeed()
+    {
+        StartGame(EPlanet.PLANET_NORMAL);
+        Planet.SetHp(20);
+        EnemyBase boss = Boss("EnemyEyeChargerBoss", Planet.transform.position + new Vector3(0f, 7f, 0f));
+        GameObject wall = GameManager.Instance.wallBox.rightWallTrans.gameObject;
+        boss.moveSpeed = 0f;   // it hovers until it charges
+        Assert.True(Until(() => boss.rigidbody2D.velocity.magnitude > 4f, 16f));
+        Assert.True(wall.activeSelf);
+        boss.Die();
+        Assert.False(wall.activeSelf);
+        Assert.Equal(Vector2.zero, boss.rigidbody2D.velocity);
     }
 
     [Fact]

@@ -31,7 +31,8 @@ namespace UnityEngine
             if (scene) PlayerLoop.Enter(this);
         }
 
-        public Transform transform => m_Transform;
+        // As in Unity, a destroyed object's members throw.
+        public Transform transform => m_Destroyed ? throw new NullReferenceException("The GameObject '" + name + "' has been destroyed but you are still trying to access it.") : m_Transform;
         public GameObject gameObject => this;
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
         public int layer { get; set; }
