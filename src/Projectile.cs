@@ -27,12 +27,14 @@ public class Projectile : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        // Resets firing state so a pooled projectile can fire again after being enabled.
+        // Resets firing state so a pooled projectile can fire again after being enabled; a delayed
+        // call left from the last shot (a zone, blast or well) is cancelled too.
         isFire = false;
         fireDir = Vector3.zero;
         transform.localScale = Vector3.one;
         
         StopAllCoroutines();
+        CancelInvoke();
 
         StartCoroutine(CheckOutSideCamera());
     }

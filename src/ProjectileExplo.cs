@@ -9,16 +9,6 @@ public class ProjectileExplo : Projectile
     public GameObject exploObjSrc;
     
 
-    /// <summary>
-    /// A pooled projectile may be reused before the delay of its last shot ends, so that shot's
-    /// pending ActiveExplosion is cancelled.
-    /// </summary>
-    public override void OnEnable()
-    {
-        CancelInvoke("ActiveExplosion");
-        base.OnEnable();
-    }
-
     public void Fire(Vector3 dir, float duration)
     {
         if (isFire) return;

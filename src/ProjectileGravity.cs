@@ -11,16 +11,6 @@ public class ProjectileGravity : Projectile
 
     public float durationTime = 3f;
 
-    /// <summary>
-    /// A pooled projectile may be reused before the delay of its last shot ends, so that shot's
-    /// pending ActiveGravity is cancelled.
-    /// </summary>
-    public override void OnEnable()
-    {
-        CancelInvoke("ActiveGravity");
-        base.OnEnable();
-    }
-
     public void Fire(Vector3 dir, float duration)
     {
         if (isFire) return;

@@ -66,7 +66,6 @@ public class VenusTurret : TurretBase {
         if (targetEnemy && !targetEnemy.isPreviewEnemy) {
             targetEnemy.collider2D.enabled = true;
         }
-        isReadyToFire = true;
         targetTrans = null;
         targetEnemy = null;
     }

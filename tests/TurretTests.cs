@@ -88,6 +88,12 @@ public class TurretTests : GameTest
         Assert.True(enemy.gameObject.activeSelf);
     }
 
+    // The missiles, mines and pods in play, each held on its muzzle before launch.
+    static IEnumerable<Transform> HeldShots() =>
+        UnityEngine.Object.FindObjectsOfType<ProjectileMissile>().Select(c => c.transform)
+            .Concat(UnityEngine.Object.FindObjectsOfType<Mine>().Select(c => c.transform))
+            .Concat(UnityEngine.Object.FindObjectsOfType<PodLaserObj>().Select(c => c.transform));
+
     // Missiles, mines and pods are held on the muzzle before launch; at four times the attack speed
     // the holds overlap, and each must still ride its own muzzle (none left behind as it turns).
     [Theory]
@@ -104,10 +110,7 @@ public class TurretTests : GameTest
         int held = 0;
         Until(() =>
         {
-            var shots = UnityEngine.Object.FindObjectsOfType<ProjectileMissile>().Select(c => c.transform)
-                .Concat(UnityEngine.Object.FindObjectsOfType<Mine>().Select(c => c.transform))
-                .Concat(UnityEngine.Object.FindObjectsOfType<PodLaserObj>().Select(c => c.transform));
-            foreach (Transform shot in shots)
+            foreach (Transform shot in HeldShots())
             {
                 float off = Vector3.Distance(shot.position, muzzle.position);
                 bool still = last.TryGetValue(shot, out Vector3 was) && was == shot.position;
@@ -137,9 +140,7 @@ public class TurretTests : GameTest
             return;
         }
         Transform muzzle = turret.transform.FindChild("FireTrans"), shot = null;
-        Assert.True(Until(() => (shot = UnityEngine.Object.FindObjectsOfType<Mine>().Select(c => c.transform)
-            .Concat(UnityEngine.Object.FindObjectsOfType<PodLaserObj>().Select(c => c.transform))
-            .FirstOrDefault(s => Vector3.Distance(s.position, muzzle.position) > 0.5f)) != null, 5f));
+        Assert.True(Until(() => (shot = HeldShots().FirstOrDefault(s => Vector3.Distance(s.position, muzzle.position) > 0.5f)) != null, 5f));
         Run("click PlanetBase.FireStop");
         Assert.True(shot.gameObject.activeSelf);
     }

@@ -63,6 +63,11 @@ namespace UnityEngine
             s_Delayed.Add(new Delayed { Owner = this, Name = methodName, Due = Time.s_Time + time });
         }
 
+        public void CancelInvoke()
+        {
+            foreach (Delayed d in s_Delayed) if (ReferenceEquals(d.Owner, this)) d.Dead = true;
+        }
+
         public void CancelInvoke(string methodName)
         {
             foreach (Delayed d in s_Delayed) if (ReferenceEquals(d.Owner, this) && d.Name == methodName) d.Dead = true;
