@@ -36,7 +36,7 @@ public class EMPTurret : TurretBase {
 
                 // Each EMP is a fresh instance rather than a pooled one. Its own prefab decides
                 // its lifetime.
-                GameObject go = GameObject.Instantiate(empObjSrc, myFireTrans.position, Quaternion.identity) as GameObject;
+                GameObject go = GameObject.Instantiate(empObjSrc, myFireTrans.position, Quaternion.identity);
                 // The EMP's scale follows 투사체스케일, so a bigger value widens the pulse.
                 go.transform.localScale = Vector3.one * (GameManager.Instance != null ? GameManager.Instance.planet.투사체스케일 : 1);
 

@@ -11,7 +11,7 @@ public class EnemyMine : MonoBehaviour {
 
     [HideInInspector]
     public new Transform transform;
-    private new SpriteRenderer spriteRenderer;
+    private SpriteRenderer spriteRenderer;
     public GameObject mineExplosionObj;
     private Animator anim;
 
@@ -86,7 +86,7 @@ public class EnemyMine : MonoBehaviour {
         // 터진다
         AudioManager.Instance.PlaySFX("mine_explosion");
         if (mineExplosionObj != null) {
-            GameObject obj = Instantiate(mineExplosionObj, transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(mineExplosionObj, transform.position, Quaternion.identity);
 
             if (obj != null) {
                 obj.transform.localScale = new Vector3(exploScale, exploScale, exploScale);
@@ -124,7 +124,7 @@ public class EnemyMine : MonoBehaviour {
         AudioManager.Instance.PlaySFX("mine_explosion");
 
         if (mineExplosionObj != null) {
-            GameObject obj = Instantiate(mineExplosionObj, transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(mineExplosionObj, transform.position, Quaternion.identity);
             if (obj != null) {
                 obj.transform.localScale = new Vector3(exploScale, exploScale, exploScale);
             }

@@ -165,7 +165,7 @@ public class EnemySpawnManager : MonoBehaviour {
         ObjectPoolManager.TryGetNextObject(bossName, new Vector3(0, 11.7f, 0), Quaternion.Euler(0, 0, 180), out bossObj);
 
         EnemyBase enemyComponent = bossObj.GetComponent<EnemyBase>();
-        if ((bool)enemyComponent) {
+        if (enemyComponent) {
             enemyComponent.moveSpeed = moveSpeed;
         }
 

@@ -12,7 +12,7 @@ public class Flame : MonoBehaviour {
 
     [HideInInspector]
     public new Transform transform;
-    private new SpriteRenderer spriteRenderer;
+    private SpriteRenderer spriteRenderer;
 
     private new Collider2D collider2D;
 

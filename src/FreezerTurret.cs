@@ -54,7 +54,7 @@ public class FreezerTurret : BasicSingleTurret {
         // A null prefab means nothing is spawned and no sound is played.
         if (modelToShow != null) {
             // Ice roads are new instances rather than pooled ones.
-            newObj = GameObject.Instantiate(modelToShow, myFireTrans.position, myFireTrans.rotation) as GameObject;
+            newObj = GameObject.Instantiate(modelToShow, myFireTrans.position, myFireTrans.rotation);
             AudioManager.Instance.PlaySFX("turret_shoot_ice");
             newObj.transform.localScale = Vector3.one * (GameManager.Instance != null ? GameManager.Instance.planet.투사체스케일 : 1);
 

@@ -195,7 +195,7 @@ public class PlanetBase : MonoBehaviour
             {
                 // A shop item bounces the planet back 3 units away from it when coins fall short,
                 // and the turret is not equipped.
-                if((int)GameManager.Instance.GAMECOIN < targetItem.itemPrice)
+                if(GameManager.Instance.GAMECOIN < targetItem.itemPrice)
                 {
                     var dir = col.transform.position - this.transform.position;
                     transform.DOMove(-dir.normalized * 3f, 0.3f).SetRelative(true);

@@ -17,7 +17,7 @@ public class TurretBase : MonoBehaviour, ITurretBase {
 
     public ETurret myTurretType;
     [HideInInspector]
-    public new SpriteRenderer[] spriteRenderers;
+    public SpriteRenderer[] spriteRenderers;
     [HideInInspector]
     public new Collider2D collider2D;
     protected float damage = 1f;

@@ -601,7 +601,7 @@ public class UIManager : MonoBehaviour
         // Turns viewport coordinates into canvas units. For example, viewport (0.5, 0.25) on a
         // 1080 x 1920 canvas gives (540, 480).
         Vector3 proportionalPosition = new Vector3(canvasRect.rect.width * viewPos.x, canvasRect.rect.height * viewPos.y, 0);
-        GameObject obj = Instantiate(recipeMessageSrc, messageParentTrans) as GameObject;
+        GameObject obj = Instantiate(recipeMessageSrc, messageParentTrans);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
         // Messages stack downward 120 units apart from y 1770. For example, i = 2 gives y 1530.
@@ -614,7 +614,7 @@ public class UIManager : MonoBehaviour
     {
         Vector3 viewPos = Camera.main.WorldToViewportPoint(worldPos);
         Vector3 proportionalPosition = new Vector3(canvasRect.rect.width * viewPos.x, canvasRect.rect.height * viewPos.y, 0);
-        GameObject obj = Instantiate(getTurretAnimSrc, messageParentTrans) as GameObject;
+        GameObject obj = Instantiate(getTurretAnimSrc, messageParentTrans);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
         rect.anchoredPosition3D = proportionalPosition;
@@ -626,7 +626,7 @@ public class UIManager : MonoBehaviour
     {
         Vector3 viewPos = Camera.main.WorldToViewportPoint(worldPos);
         Vector3 proportionalPosition = new Vector3(canvasRect.rect.width * viewPos.x, canvasRect.rect.height * viewPos.y, 0);
-        GameObject obj = Instantiate(numSrc, messageParentTrans) as GameObject;
+        GameObject obj = Instantiate(numSrc, messageParentTrans);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
         // Lifts the text 120 canvas units above the world point.
@@ -653,7 +653,7 @@ public class UIManager : MonoBehaviour
             trans = scoreGemPos;
         }
 
-        GameObject obj = Instantiate(numSrc, trans) as GameObject;
+        GameObject obj = Instantiate(numSrc, trans);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
         rect.anchoredPosition3D = Vector3.zero;
@@ -667,7 +667,7 @@ public class UIManager : MonoBehaviour
         {
             return;
         }
-        GameObject obj = Instantiate(numSrc, coinNumTextPos) as GameObject;
+        GameObject obj = Instantiate(numSrc, coinNumTextPos);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
         rect.anchoredPosition3D = Vector3.zero;
