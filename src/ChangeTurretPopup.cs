@@ -25,17 +25,15 @@ public class ChangeTurretPopup : MonoBehaviour
 
 	public void SetNewTurretSlotImage(ETurret turretType)
 	{
-		Sprite birdImg = PlayerInfo.Instance.GetTurretIcon(turretType);
 		newTurretSlotImage.color = Color.white;
-		newTurretSlotImage.sprite = birdImg;
+		newTurretSlotImage.sprite = PlayerInfo.Instance.GetTurretIcon(turretType);
 		newTurretNameText.text = PlayerInfo.Instance.GetTurretName(turretType);
 	}
 
 	public void SetDragSlotImage(ETurret turretType)
 	{
-		Sprite birdImg = PlayerInfo.Instance.GetTurretIcon(turretType);
 		dragSlotImage.color = Color.white;
-		dragSlotImage.sprite = birdImg;
+		dragSlotImage.sprite = PlayerInfo.Instance.GetTurretIcon(turretType);
 	}
 
 	public void DragSlotImageReset()

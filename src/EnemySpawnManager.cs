@@ -52,7 +52,6 @@ public class EnemySpawnManager : MonoBehaviour {
     /// </summary>
     private IEnumerator EnemySpawnStartCoroutine() {
         if (!GameManager.Instance.isGameStart) yield break;
-        int WaveNum = GameManager.Instance.WaveNum;
         int limitSpawnCount = 150;
         float moveSpeed = 2f;
         float spawnIntervalTime = 0.15f;
@@ -85,8 +84,6 @@ public class EnemySpawnManager : MonoBehaviour {
 
         var wait = new WaitForSeconds(spawnIntervalTime);
 
-        int prevWaveNum = WaveNum;
-
         while (true) {
             yield return wait;
 
@@ -106,8 +103,6 @@ public class EnemySpawnManager : MonoBehaviour {
 
                 AddSpawnEnemy(enemyHealth);
             }
-
-            prevWaveNum = GameManager.Instance.WaveNum;
 
             // Spawning pauses here while more than limitSpawnCount (150) enemies are alive, and
             // resumes once kills bring the count back down.

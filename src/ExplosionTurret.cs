@@ -40,10 +40,9 @@ public class ExplosionTurret : TurretBase {
     private void Fire() {
         GameObject newObj = null;
 
-        string poolName = string.Empty;
         // This is the default pool when no GameManager exists. With a GameManager, the recipe
         // picks the pool.
-        poolName = "ProjectileExplo";
+        string poolName = "ProjectileExplo";
         if(GameManager.Instance != null) {
             if (GameManager.Instance.IsRecipeHave(myTurretType)) {
                 poolName = "ProjectileExploUp";

@@ -41,8 +41,7 @@ public class FreezerTurret : BasicSingleTurret {
 
     protected override void Fire() {
         GameObject newObj = null;
-        GameObject modelToShow = null;
-        modelToShow = iceRoadSrc;
+        GameObject modelToShow = iceRoadSrc;
 
         if (GameManager.Instance != null) {
             if (GameManager.Instance.IsRecipeHave(myTurretType)) {

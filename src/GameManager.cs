@@ -981,14 +981,10 @@ public class GameManager : MonoBehaviour
                 shopTeleParticleTrans.gameObject.SetActive(false);
             });
 
-        GameObject turretSrc = null;
-        ETurret randTurret = 0;
-
-
         // Integer Range gives 0 through 21. A value with no matching case leaves turretSrc null
         // and the shop shows no turret this visit.
-        randTurret = (ETurret)UnityEngine.Random.Range(0, 22);
-        turretSrc = GetTurretSource(randTurret);
+        ETurret randTurret = (ETurret)UnityEngine.Random.Range(0, 22);
+        GameObject turretSrc = GetTurretSource(randTurret);
 
 
         if (turretSrc != null)
@@ -1214,8 +1210,7 @@ public class GameManager : MonoBehaviour
     public GameObject SpawnSpaceGarbageTurret(ETurret turretType, Vector3 pos, Quaternion rot, bool isGarbageMode = true)
     {
         GameObject spawnObj = null;
-        GameObject turretSrc = null;
-        turretSrc = GetTurretSource(turretType);
+        GameObject turretSrc = GetTurretSource(turretType);
 
         if (turretSrc != null)
         {

@@ -32,10 +32,9 @@ public class MoonEMP : MoonBase {
                 // Extra time carries over, so the pulses stay coolTime apart.
                 totaltime -= coolTime;
 
-                GameObject go = null;
                 if (empObjSrc != null)
                 {
-                    go = Instantiate(empObjSrc, transform.position, Quaternion.identity);
+                    Instantiate(empObjSrc, transform.position, Quaternion.identity);
                     AudioManager.Instance.PlaySFX("turret_cc");
 
                 }

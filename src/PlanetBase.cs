@@ -408,10 +408,10 @@ public class PlanetBase : MonoBehaviour
     void EquipPaticle(int index)
     {
         var pos = spawnList[index].position;
-        GameObject particle = GameObject.Instantiate<GameObject>(equipParticleSrc, 
-                                                                pos,
-                                                                Quaternion.Euler(0,0,Random.Range(0f,360f)),
-                                                                slotsTrans);
+        GameObject.Instantiate<GameObject>(equipParticleSrc, 
+                                          pos,
+                                          Quaternion.Euler(0,0,Random.Range(0f,360f)),
+                                          slotsTrans);
     }
     public void Heal(int count)
     {
@@ -658,7 +658,6 @@ public class PlanetBase : MonoBehaviour
             return;
 
         Vector2 screenPos = Camera.main.WorldToScreenPoint(this.transform.position);
-        var dir = Vector3.zero;        
         var pos = this.transform.position;
 
         if(screenPos.x < realInterval)

@@ -27,12 +27,10 @@ public class PlanetHaveSatellite : PlanetBase
     void MakeSubMoon()
     {
         GameObject subMoon = GameObject.Instantiate<GameObject>(satelliteSrc);
-        // This local variable hides the field, and the field is set at the end of the method.
-        Transform subMoonTrans = subMoon.transform;
+        subMoonTrans = subMoon.transform;
         subMoonTrans.SetParent(subSatelliteTrans);
         subMoonTrans.localPosition = new Vector3(3f, 0f, 0f);
         subMoonTrans.localScale = Vector3.one;
-        this.subMoonTrans = subMoonTrans;
     }
 
     public override void SubMoonPositionReset()

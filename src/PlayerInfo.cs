@@ -572,9 +572,7 @@ public class PlayerInfo : MonoBehaviour
         // Cleared flags are stored under "CLEARACHIEVEMENT" plus the enum value, apart from the
         // serialized achievement counters.
         var type = (int)achievementType;
-        bool retValue = false;
-        retValue = ObscuredPrefs.GetBool("CLEARACHIEVEMENT" + type, false);
-        return retValue;
+        return ObscuredPrefs.GetBool("CLEARACHIEVEMENT" + type, false);
     }
 
     /// <summary>

@@ -103,7 +103,6 @@ public class TurretBase : MonoBehaviour, ITurretBase {
             }
 
             Vector2 screenPos = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 newPos = Vector3.zero;
             Vector3 newLimitXPos = transform.position;
             // Each axis is clamped on its own, so at a corner both x and y are pulled back in the
             // same frame.

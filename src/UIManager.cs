@@ -596,11 +596,6 @@ public class UIManager : MonoBehaviour
 
     public void WorldRecipeIconMessage(Vector3 worldPos, ETurret turretType, bool isRemove, int i)
     {
-        Vector3 viewPos = Camera.main.WorldToViewportPoint(worldPos);
-
-        // Turns viewport coordinates into canvas units. For example, viewport (0.5, 0.25) on a
-        // 1080 x 1920 canvas gives (540, 480).
-        Vector3 proportionalPosition = new Vector3(canvasRect.rect.width * viewPos.x, canvasRect.rect.height * viewPos.y, 0);
         GameObject obj = Instantiate(recipeMessageSrc, messageParentTrans);
         RectTransform rect = obj.transform as RectTransform;
         rect.localScale = Vector3.one;
