@@ -140,7 +140,7 @@ public class EnemySpawnManager : MonoBehaviour {
 
         bool isSpecialBoss = false;
         // 5 WaveNum 나머지가 0으로 떨어지면 특수 보스 { bool for 활동 정지 }
-        if (GameManager.Instance.WaveNum % 5 == 0) {
+        if (GameManager.Instance.WaveNum % GameManager.EYEBOSSINTERVAL == 0) {
             isSpecialBoss = true;
 
             int rand = Random.Range(1, 101);

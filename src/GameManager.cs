@@ -548,12 +548,12 @@ public class GameManager : MonoBehaviour
 
             // Every fifth wave (5, 10, 15...) the boss keeps its default rotation. Other waves
             // point its up axis at the planet.
-            if (WaveNum % 5 != 0)
+            if (WaveNum % EYEBOSSINTERVAL != 0)
             {
                 var dir = planet.transform.position - bossSpawnPos;
                 bossObj.transform.up = dir;
             }
-            else if (WaveNum % 5 == 0)
+            else if (WaveNum % EYEBOSSINTERVAL == 0)
             {
                 bossObj.transform.rotation = Quaternion.identity;
             }

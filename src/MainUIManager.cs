@@ -198,9 +198,8 @@ public class MainUIManager : MonoBehaviour
         // 처음에 16개 붙여놓음
         if (planetSlotSrc)
         {
-            // Builds one slot per EPlanet value from 0 to 15, so 16 has to match the number of
-            // planets the enum and PlayerInfo know about.
-            for (int i = 0; i < 16; i++)
+            // Builds one slot per EPlanet value.
+            for (int i = 0; i < (int)EPlanet.END; i++)
             {
                 GameObject obj = Instantiate(planetSlotSrc, gridTrans);
                 Transform objTrans = obj.transform;
@@ -222,9 +221,7 @@ public class MainUIManager : MonoBehaviour
 
 		// 위성 순서
 		satelliteOrderList.Add(ESATELLITE.COFFEE);  // 커피는 가장 앞
-		// The bound of 15 sets how many satellites get slots. It only holds the moon count if
-		// COFFEE is one of values 0 to 14; otherwise 16 slots are made.
-		for (int i = 0; i < 15; i++)
+		for (int i = 0; i < (int)ESATELLITE.END; i++)
 		{
 			if (!satelliteOrderList.Contains((ESATELLITE)i))
 			{
