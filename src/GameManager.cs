@@ -587,9 +587,9 @@ public class GameManager : MonoBehaviour
 
         if (bossObj != null)
         {
-            // Waits until the boss object is deactivated. check() treats a null reference as still
-            // alive.
-            yield return new WaitUntil(() => !check());
+            // Waits until the boss object is deactivated. IsBossAlive() treats a null reference as
+            // still alive.
+            yield return new WaitUntil(() => !IsBossAlive());
 
             if (WaveNum <= 1)
             {
@@ -616,7 +616,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// True while the boss is active, and also when bossObj is null.
     /// </summary>
-    bool check()
+    bool IsBossAlive()
     {
         if (bossObj != null)
             return bossObj.activeSelf;

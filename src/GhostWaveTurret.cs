@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Charges, shows a shot effect for 0.3 s, fires a ghost projectile, holds it for laserDuration,
+/// Charges, shows a shot effect for 0.3 s, fires a ghost projectile, holds it for shootDuration,
 /// then returns to the charging state.
 /// </summary>
 public class GhostWaveTurret : TurretBase {
@@ -13,7 +13,7 @@ public class GhostWaveTurret : TurretBase {
     public GameObject shootParticleUp;
     float totalTime;
     float coolTime = 1.5f;
-    float laserDuration = 0.8f;
+    float shootDuration = 0.8f;
 
     protected override void Awake () {
         base.Awake();
@@ -133,11 +133,11 @@ public class GhostWaveTurret : TurretBase {
                 }
 
                 if (ObjectPoolManager.TryGetNextObject(poolName, myFireTrans.position, myFireTrans.rotation, out newObj)) {
-                    ProjectileGhost projectileLaser = newObj.GetComponent<ProjectileGhost>();
-                    if (projectileLaser) {
-                        projectileLaser.Fire(myFireTrans.up);
+                    ProjectileGhost projectile = newObj.GetComponent<ProjectileGhost>();
+                    if (projectile) {
+                        projectile.Fire(myFireTrans.up);
                         // Scale is applied after Fire.
-                        projectileLaser.transform.localScale = Vector3.one * (GameManager.Instance != null ? GameManager.Instance.planet.투사체스케일 : 1);
+                        projectile.transform.localScale = Vector3.one * (GameManager.Instance != null ? GameManager.Instance.planet.투사체스케일 : 1);
                     }
                     // The sound plays whenever the pool returns an object, even one without
                     // ProjectileGhost.
@@ -147,7 +147,7 @@ public class GhostWaveTurret : TurretBase {
               
                 // The shot effect stays visible for 0.8 s. With the earlier 0.3 s wait, one cycle
                 // takes at least 2.6 s.
-                yield return new WaitForSeconds(laserDuration);
+                yield return new WaitForSeconds(shootDuration);
 
                 if (GameManager.Instance != null) {
                     if (GameManager.Instance.IsRecipeHave(myTurretType)) {

@@ -12,7 +12,7 @@ public class PushTurret : TurretBase
 
     HashSet<EnemyBase> enemySet = new HashSet<EnemyBase>();
     float coolTime = 2.0f;
-    float laserDuration = 0.7f;
+    float pushDuration = 0.7f;
 
 	float speedRatio = 1.0f;
 
@@ -78,7 +78,7 @@ public class PushTurret : TurretBase
                 loopBarTrans.DOScaleY(27.0f, 0.5f * (1f / (GameManager.Instance != null ? GameManager.Instance.planet.attackSpeedRatio : 1f))).SetEase(Ease.OutBounce);
                 plateCol.enabled = true;
                 // The plate stays out for 0.7 s of unscaled time, regardless of attack speed.
-                yield return new WaitForSeconds(laserDuration);
+                yield return new WaitForSeconds(pushDuration);
                 fireTrans.DOLocalMoveY(-1.0f, 0.5f * (1f / (GameManager.Instance != null ? GameManager.Instance.planet.attackSpeedRatio : 1f))).SetRelative().SetEase(Ease.OutBounce);
                 loopBarTrans.DOScaleY(1.0f, 0.5f * (1f / (GameManager.Instance != null ? GameManager.Instance.planet.attackSpeedRatio : 1f))).SetEase(Ease.OutBounce);
                 plateCol.enabled = false;

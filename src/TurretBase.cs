@@ -103,22 +103,22 @@ public class TurretBase : MonoBehaviour, ITurretBase {
             }
 
             Vector2 screenPos = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 newLimitXPos = transform.position;
+            Vector3 newLimitPos = transform.position;
             // Each axis is clamped on its own, so at a corner both x and y are pulled back in the
             // same frame.
             if (screenPos.x < realInterval) {
-                newLimitXPos.x = Camera.main.ScreenToWorldPoint(new Vector3(realInterval, 0f, 0f)).x;
+                newLimitPos.x = Camera.main.ScreenToWorldPoint(new Vector3(realInterval, 0f, 0f)).x;
             }
             else if (screenPos.x > Camera.main.pixelWidth - realInterval) {
-                newLimitXPos.x = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth - realInterval, 0f, 0f)).x;
+                newLimitPos.x = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth - realInterval, 0f, 0f)).x;
             }
             if (screenPos.y < realInterval) {
-                newLimitXPos.y = Camera.main.ScreenToWorldPoint(new Vector3(0f, realInterval, 0f)).y;
+                newLimitPos.y = Camera.main.ScreenToWorldPoint(new Vector3(0f, realInterval, 0f)).y;
             }
             else if (screenPos.y > Camera.main.pixelHeight - realInterval) {
-                newLimitXPos.y = Camera.main.ScreenToWorldPoint(new Vector3(0f, Camera.main.pixelHeight - realInterval, 0f)).y;
+                newLimitPos.y = Camera.main.ScreenToWorldPoint(new Vector3(0f, Camera.main.pixelHeight - realInterval, 0f)).y;
             }
-            transform.position = newLimitXPos;
+            transform.position = newLimitPos;
             yield return wait;
         }
     }
