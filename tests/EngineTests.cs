@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 5: the start as `dotnet run` plays it.
+// The start as `dotnet run` plays it.
 public class StartTests : GameTest
 {
     [Fact]
@@ -35,7 +35,7 @@ public class StartTests : GameTest
     }
 }
 
-// Issues 3 and 4: the game scene's scripts, the scene loaded directly.
+// The game scene's scripts, the scene loaded directly.
 public class GameScriptTests : GameTest
 {
     public GameScriptTests()

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: the game scene's main loop, played from the menu with typed commands as `dotnet run` reads them.
+// The game scene's main loop, played from the menu with typed commands as `dotnet run` reads them.
 public abstract class FlowTest : GameTest
 {
     protected static GameManager GM => GameManager.Instance;

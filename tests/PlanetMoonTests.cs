@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: each planet, moon and item applies its effect: picked in the garage with the real slot clicks, then the
+// Each planet, moon and item applies its effect: picked in the garage with the real slot clicks, then the
 // menu's play button, the planet onto the middle start turret (wave 1).
 public class PlanetMoonTests : FlowTest
 {

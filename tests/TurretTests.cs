@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the turrets as a player meets them: debris picked up onto the planet's slots, firing at
+// The turrets as a player meets them: debris picked up onto the planet's slots, firing at
 // what comes; recipes; the change-turret popup; the bosses' own turrets.
 public class TurretTests : GameTest
 {
