@@ -169,7 +169,7 @@ public static class Program
     }
 
     // drag X Y: the touch area's target (the planet) goes to world (X, Y).
-    // drag X1 Y1 X2 Y2 (not in the plan, for dragging a thing itself): the pointer goes from one world point to the other.
+    // drag X1 Y1 X2 Y2 (for dragging a thing itself): the pointer goes from one world point to the other.
     static void Drag(string[] w)
     {
         Vector3 goal = w.Length >= 5 ? new Vector3(F(w[3]), F(w[4])) : new Vector3(F(w[1]), F(w[2]));
