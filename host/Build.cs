@@ -109,6 +109,15 @@ public static class Build
         return Ui(parent, name, active, typeof(Image)).GetComponent<Image>();
     }
 
+    public static GameObject Sprite(GameObject parent, string name, string sprite, float x, float y, bool active = true)
+    {
+        var go = Go(name, parent, typeof(SpriteRenderer));
+        go.GetComponent<SpriteRenderer>().sprite = Blank(sprite);
+        go.transform.localPosition = new Vector3(x, y, 0f);
+        go.SetActive(active);
+        return go;
+    }
+
     public static T Circle<T>(GameObject go, float radius, bool trigger = true) where T : Collider2D
     {
         var c = go.AddComponent<T>();

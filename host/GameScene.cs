@@ -186,7 +186,7 @@ public static class GameScene
 
         var portal = B.Go("NextWave", world, typeof(NextWave), typeof(Animator));
         var nw = portal.GetComponent<NextWave>();
-        MenuScene.Sprite(portal, "Model", "Model", 0f, 0f);
+        B.Sprite(portal, "Model", "Model", 0f, 0f);
         nw.col = B.Circle<CircleCollider2D>(portal, 1f);
         portal.layer = GamePrefabs.ItemLayer;
         B.Set(nw, "open", B.Blank("portal_open"));
@@ -195,7 +195,7 @@ public static class GameScene
         B.Set(gm, "nextWave", nw);
 
         var shop = B.Go("Shop", world, typeof(ShopObj), typeof(Animator));
-        MenuScene.Sprite(shop, "Model", "Model", 0f, 0f);
+        B.Sprite(shop, "Model", "Model", 0f, 0f);
         B.Circle<CircleCollider2D>(shop, 1.2f);
         shop.layer = GamePrefabs.ItemLayer;
         shop.GetComponent<ShopObj>().useKeyEffectSrc = Arsenal.Effect("UseKeyEffect", 1f);
@@ -210,20 +210,20 @@ public static class GameScene
         B.Set(gm, "shopBuffObj", GamePrefabs.ShopItem<Buff>(world, "ShopBuff", 16, canvasSrc).gameObject);
         B.Set(gm, "shopSpecialMoonObj", At(GamePrefabs.ShopItem<SpecialMoon>(world, "ShopSpecialMoon", 50, canvasSrc).gameObject, 0f, -1.5f));
         B.Set(gm, "shopShowADSObj", At(GamePrefabs.ShopItem<ShowADSCoin>(world, "ShopADSCoin", 0, canvasSrc, false).gameObject, 4f, -3f));
-        var seller = MenuScene.Sprite(world, "ShopSeller", "ShopSeller", 0f, 7f, false);
+        var seller = B.Sprite(world, "ShopSeller", "ShopSeller", 0f, 7f, false);
         ui.shopsellerMessageText = B.Text(seller, "SellerMessageText");   // the seller's speech bubble
         B.Set(gm, "shopSellerObj", seller);
         B.Set(gm, "shopItemSpawnTrans", At(B.Child(world, "ShopItemSpawn"), 0f, 1.6f).transform);
         B.Set(gm, "shopTurretSpawnTrans", At(B.Child(world, "ShopTurretSpawn"), 0f, 4f).transform);
-        B.Set(gm, "shopTeleParticleTrans", MenuScene.Sprite(world, "ShopTeleParticle", "ShopTeleParticle", 0f, 0f).AddComponent<ParticleSystem>().transform);
+        B.Set(gm, "shopTeleParticleTrans", B.Sprite(world, "ShopTeleParticle", "ShopTeleParticle", 0f, 0f).AddComponent<ParticleSystem>().transform);
 
-        B.Set(gm, "goGuideObj", MenuScene.Sprite(world, "GoGuide", "GoGuide", 0f, 0f, false));
-        B.Set(gm, "warningObj", MenuScene.Sprite(world, "BossWarning", "BossWarning", 0f, 0f, false));
-        B.Set(gm, "firstGuideObj", MenuScene.Sprite(world, "FirstGuide", "FirstGuide", 0f, 3.5f));
-        var bossGuide = MenuScene.Sprite(world, "FirstKillBossGuide", "FirstKillBossGuide", 5f, -8f);
+        B.Set(gm, "goGuideObj", B.Sprite(world, "GoGuide", "GoGuide", 0f, 0f, false));
+        B.Set(gm, "warningObj", B.Sprite(world, "BossWarning", "BossWarning", 0f, 0f, false));
+        B.Set(gm, "firstGuideObj", B.Sprite(world, "FirstGuide", "FirstGuide", 0f, 3.5f));
+        var bossGuide = B.Sprite(world, "FirstKillBossGuide", "FirstKillBossGuide", 5f, -8f);
         B.Set(ui, "firstKillBossGuideText", B.Text(bossGuide, "FirstKillBossGuideText"));
         B.Set(gm, "firstKillBossGuideObj", bossGuide);
-        var warp = MenuScene.Sprite(world, "BossSpawnWarp", "BossSpawnWarp", 0f, 0f);   // its particles play while it is shown
+        var warp = B.Sprite(world, "BossSpawnWarp", "BossSpawnWarp", 0f, 0f);   // its particles play while it is shown
         gm.bossSpawnWarpSpriteRenderer = warp.GetComponent<SpriteRenderer>();
         gm.bossSpawnEffectPS = B.Child(warp, "BossSpawnEffect", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 

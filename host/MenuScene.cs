@@ -13,15 +13,6 @@ public static class MenuScene
         return B.Ui(parent, name, active, typeof(CanvasGroup), typeof(Image)).GetComponent<CanvasGroup>();
     }
 
-    internal static GameObject Sprite(GameObject parent, string name, string sprite, float x, float y, bool active = true)
-    {
-        var go = B.Go(name, parent, typeof(SpriteRenderer));
-        go.GetComponent<SpriteRenderer>().sprite = B.Blank(sprite);
-        go.transform.localPosition = new Vector3(x, y, 0f);
-        go.SetActive(active);
-        return go;
-    }
-
     public static void Build()
     {
         Persistent.Create();
@@ -45,7 +36,7 @@ public static class MenuScene
         var planetSrcs = GamePrefabs.Planets(null, null);
         for (int i = 0; i < 16; i++)
         {
-            var row = Sprite(planets, "GaragePlanet", "planet_" + i.ToString("D2"), i * 8f, 2.5f);
+            var row = B.Sprite(planets, "GaragePlanet", "planet_" + i.ToString("D2"), i * 8f, 2.5f);
             UnityEngine.Object.Instantiate(planetSrcs[i], row.transform).SetActive(false);
             camGo.targetList.Add(row.transform);
         }
